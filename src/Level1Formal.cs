@@ -1,0 +1,16 @@
+using UnityEngine;
+
+/// <summary>
+/// Start and Update are empty, so this component does nothing at runtime.
+/// </summary>
+public class Level1Formal : MonoBehaviour {
+
+	void Start () {
+	
+	}
+
+    void Update()
+    {
+
+    }
+}
