@@ -49,6 +49,7 @@ public class Level11 : Level
         if(curLv > 5)
         {
             ReturnMainLevel();
+            return;
         }
 
         upTweenAnimation.gameObject.SetActive(true);

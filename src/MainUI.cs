@@ -108,6 +108,8 @@ public class MainUI : MonoBehaviour {
         userBtn.onClick.AddListener(OnClickUser);
 
         tvBtn.onClick.AddListener(OnClickTV);
+        lightBtn.onClick.AddListener(OnClickLight);
+        shareBtn.onClick.AddListener(OnClickShare);
 
         
         // Runs after the listeners are registered and before isClick is set by the first load. A
@@ -495,7 +497,7 @@ public class MainUI : MonoBehaviour {
                             // "6".
                             if (childGO.name == (amount / 100).ToString())
                             {
-                                
+                                childGO.SetActive(true);
                             }
                         }
                         payGO.transform.GetChild(1).Find("Text").gameObject.GetComponent<Text>().text = roll.ToString();

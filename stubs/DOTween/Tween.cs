@@ -1,0 +1,233 @@
+// Stand-in for DOTween (DG.Tweening): tweens, their chainable settings and the manager that advances them once a frame.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace DG.Tweening
+{
+    public delegate void TweenCallback();
+
+    public enum Ease { Unset, Linear, InSine, OutSine, InOutSine, InQuad, OutQuad, InOutQuad, InCubic, OutCubic, InOutCubic, InBack, OutBack, InOutBack }
+    public enum LoopType { Restart, Yoyo, Incremental }
+    public enum PathType { Linear, CatmullRom }
+    public enum PathMode { Ignore, Full3D, TopDown2D, Sidescroller2D }
+    public enum RotateMode { Fast, FastBeyond360, WorldAxisAdd, LocalAxisAdd }
+
+    /// <summary>
+    /// A running interpolation. It advances on scaled time once a frame (from the frame after it
+    /// was made), calls OnComplete when its last loop ends (never with SetLoops(-1)), and stops
+    /// silently when its target is destroyed. A finished or killed tween cannot be played again.
+    /// </summary>
+    public abstract class Tween
+    {
+        internal UnityEngine.Object target;
+        internal float duration;
+        internal float delay;
+        internal int loops = 1;
+        internal LoopType loopType = LoopType.Restart;
+        internal Ease ease = Ease.OutQuad;
+        internal TweenCallback onComplete;
+        // Applies the eased progress (0 = start value, 1 = end value).
+        internal Action<float> apply;
+
+        internal double elapsed;        // time into the current loop
+        internal double delayElapsed;
+        internal int completedLoops;
+        internal bool playing = true;
+        internal bool killed;
+        internal int startFrame;
+
+        public void Kill(bool complete = false)
+        {
+            if (killed) return;
+            if (complete)
+            {
+                ApplyAt(1f, loops < 0 ? 0 : Math.Max(loops - 1, 0));
+                killed = true;
+                TweenManager.Remove(this);
+                TweenManager.Invoke(onComplete);
+                return;
+            }
+            killed = true;
+            TweenManager.Remove(this);
+        }
+
+        public void Pause() { playing = false; }
+
+        public void Play() { if (!killed) playing = true; }
+
+        // Back to the start value and playing from the beginning (used by DOTweenAnimation).
+        internal void Restart()
+        {
+            elapsed = 0;
+            delayElapsed = 0;
+            completedLoops = 0;
+            killed = false;
+            playing = true;
+            startFrame = Time.frameCount;
+            ApplyAt(0f, 0);
+            TweenManager.Add(this);
+        }
+
+        internal void ApplyAt(float raw, int loopIndex)
+        {
+            if (loopType == LoopType.Yoyo && loopIndex % 2 == 1) raw = 1f - raw;
+            if (apply != null) apply(EaseCurve.Evaluate(ease, raw));
+        }
+
+        internal bool TargetGone()
+        {
+            if (target is null) return false;
+            if (target == null) return true;
+            var component = target as Component;
+            return component != null && component.gameObject == null;
+        }
+
+        // One frame of dt seconds; on the end of the last loop the tween leaves the manager and
+        // then calls OnComplete (which may restart it or make new tweens).
+        internal void Advance(float dt)
+        {
+            if (delayElapsed < delay)
+            {
+                delayElapsed += dt;
+                if (delayElapsed < delay) return;
+                dt = (float)(delayElapsed - delay);
+            }
+            elapsed += dt;
+            const double eps = 1e-4;
+            while (elapsed >= duration - eps)
+            {
+                completedLoops++;
+                if (loops >= 0 && completedLoops >= Math.Max(loops, 1))
+                {
+                    ApplyAt(1f, completedLoops - 1);
+                    killed = true;
+                    TweenManager.Remove(this);
+                    TweenManager.Invoke(onComplete);
+                    return;
+                }
+                elapsed -= duration;
+                if (elapsed < 0 || duration <= 0) elapsed = 0;
+                if (duration <= 0) break;
+            }
+            ApplyAt(duration <= 0 ? 0f : (float)(elapsed / duration), completedLoops);
+        }
+    }
+
+    public class Tweener : Tween
+    {
+        internal Tweener(UnityEngine.Object target, float duration, Action<float> apply)
+        {
+            this.target = target;
+            this.duration = duration;
+            this.apply = apply;
+            startFrame = Time.frameCount;
+            TweenManager.Add(this);
+        }
+    }
+
+    /// <summary>Chainable settings: each returns the tween it was called on.</summary>
+    public static class TweenSettingsExtensions
+    {
+        public static T OnComplete<T>(this T t, TweenCallback action) where T : Tween
+        {
+            if (t != null) t.onComplete = action;
+            return t;
+        }
+
+        /// <summary>loops: how many times to play (-1 = forever).</summary>
+        public static T SetLoops<T>(this T t, int loops) where T : Tween
+        {
+            if (t != null) t.loops = loops == 0 ? 1 : loops;
+            return t;
+        }
+
+        public static T SetLoops<T>(this T t, int loops, LoopType loopType) where T : Tween
+        {
+            if (t != null) t.loopType = loopType;
+            return SetLoops(t, loops);
+        }
+
+        public static T SetEase<T>(this T t, Ease ease) where T : Tween
+        {
+            if (t != null) t.ease = ease;
+            return t;
+        }
+    }
+
+    /// <summary>Global controls.</summary>
+    public static class DOTween
+    {
+        /// <summary>Kills every tween (e.g. after UnityEngine.Engine.Reset()).</summary>
+        public static void KillAll(bool complete = false)
+        {
+            foreach (var t in TweenManager.Snapshot()) t.Kill(complete);
+        }
+    }
+
+    internal static class EaseCurve
+    {
+        const float C1 = 1.70158f, C2 = C1 * 1.525f, C3 = C1 + 1f;
+
+        internal static float Evaluate(Ease ease, float t)
+        {
+            if (t <= 0f) return 0f;
+            if (t >= 1f) return 1f;
+            switch (ease)
+            {
+                case Ease.Linear: return t;
+                case Ease.InSine: return 1f - (float)Math.Cos(t * Math.PI / 2);
+                case Ease.OutSine: return (float)Math.Sin(t * Math.PI / 2);
+                case Ease.InOutSine: return -((float)Math.Cos(Math.PI * t) - 1f) / 2f;
+                case Ease.InQuad: return t * t;
+                case Ease.InOutQuad: return t < 0.5f ? 2f * t * t : 1f - (-2f * t + 2f) * (-2f * t + 2f) / 2f;
+                case Ease.InCubic: return t * t * t;
+                case Ease.OutCubic: { float u = 1f - t; return 1f - u * u * u; }
+                case Ease.InOutCubic: return t < 0.5f ? 4f * t * t * t : 1f - (float)Math.Pow(-2f * t + 2f, 3) / 2f;
+                case Ease.InBack: return C3 * t * t * t - C1 * t * t;
+                case Ease.OutBack: { float u = t - 1f; return 1f + C3 * u * u * u + C1 * u * u; }
+                case Ease.InOutBack:
+                    return t < 0.5f
+                        ? (float)(Math.Pow(2 * t, 2) * ((C2 + 1) * 2 * t - C2)) / 2f
+                        : (float)(Math.Pow(2 * t - 2, 2) * ((C2 + 1) * (t * 2 - 2) + C2) + 2) / 2f;
+                default: { float u = 1f - t; return 1f - u * u; } // OutQuad, DOTween's default
+            }
+        }
+    }
+
+    /// <summary>Advances every live tween once a frame, on UnityEngine.Engine.Ticked.</summary>
+    internal static class TweenManager
+    {
+        static readonly List<Tween> tweens = new List<Tween>();
+
+        internal static void Add(Tween t)
+        {
+            if (!tweens.Contains(t)) tweens.Add(t);
+            // Subscribing anew each time keeps exactly one handler even if the engine dropped it.
+            Engine.Ticked -= Tick;
+            Engine.Ticked += Tick;
+        }
+
+        internal static void Remove(Tween t) { tweens.Remove(t); }
+
+        internal static List<Tween> Snapshot() { return new List<Tween>(tweens); }
+
+        internal static void Invoke(TweenCallback callback)
+        {
+            // Like the engine's Update calls, an exception here propagates out of Engine.Step.
+            if (callback != null) callback();
+        }
+
+        static void Tick()
+        {
+            float dt = Time.deltaTime;
+            int frame = Time.frameCount;
+            foreach (var t in Snapshot())
+            {
+                if (t.killed) { tweens.Remove(t); continue; }
+                if (t.TargetGone()) { t.killed = true; tweens.Remove(t); }
+                else if (t.playing && t.startFrame != frame) t.Advance(dt);
+            }
+        }
+    }
+}
