@@ -28,7 +28,9 @@ public static class Player
         Application.dataPath = Path.Combine(AppContext.BaseDirectory, "app");
         PlayerPrefs.Folder = dataFolder;
         Scenes.Register();
-        return Execute("load MainLevel");
+        SceneManager.LoadScene("MainLevel");
+        Engine.Flush();
+        return "";
     }
 
     /// <summary>Runs one command line and returns what it printed: its result and the events it caused.</summary>
@@ -43,7 +45,7 @@ public static class Player
             switch (words[0])
             {
                 case "click":
-                    GameObject button = Find(words[1], g => g.GetComponent<Button>() != null);
+                    GameObject button = Find(words[1], g => g.GetComponent<Button>() != null && Shown(g));
                     EventSystem.Press(button.transform.position, button);
                     EventSystem.Release();
                     break;
@@ -75,9 +77,6 @@ public static class Player
                 case "wait":
                     int frames = (int)Math.Round(Number(words[1]) / Frame);
                     for (int i = 0; i < frames; i++) Engine.Step(Frame);
-                    break;
-                case "load":
-                    SceneManager.LoadScene(words[1]);
                     break;
                 case "show":
                     Engine.Flush();
@@ -116,6 +115,14 @@ public static class Player
         yield return g;
         for (int i = 0; i < g.transform.childCount; i++)
             foreach (GameObject c in Walk(g.transform.GetChild(i).gameObject)) yield return c;
+    }
+
+    /// <summary>False for an object flattened to nothing by its or a parent's scale (as a card's turned half is).</summary>
+    static bool Shown(GameObject g)
+    {
+        for (Transform t = g.transform; t != null; t = t.parent)
+            if (t.localScale.x == 0 || t.localScale.y == 0) return false;
+        return true;
     }
 
     /// <summary>The active object named NAME, or with NAME#k the k-th such.</summary>

@@ -213,7 +213,8 @@ public class BalloonPanel : MonoBehaviour
             // This only changes the parameter, not the field.
             time = -1;
             flashing.SetActive(false);
-            endPanel.SetCurNum(Convert.ToInt32(numText.text));
+            // The score text is still empty when no balloon was popped: a score of 0.
+            endPanel.SetCurNum(string.IsNullOrEmpty(numText.text) ? 0 : Convert.ToInt32(numText.text));
             endPanel.gameObject.SetActive(true);
             if (GameInstance.Instance.IsPlatform)
             {

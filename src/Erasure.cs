@@ -96,9 +96,9 @@ public class Erasure : MonoBehaviour
         mousePoint.x = mousePosition.x - screenPosition.x;
         mousePoint.y = mousePosition.y - screenPosition.y;
 
-        // Converts the pointer from screen space to a position in the image's own space.
-        int x = (int) (mousePoint.x - (transform.position.x - texSizeX / 2f));
-        int y = (int) (mousePoint.y - (transform.position.y - texSizeY / 2f));
+        // Turns the pointer's offset from the image centre into a position from its lower-left corner.
+        int x = (int) (mousePoint.x + texSizeX / 2f);
+        int y = (int) (mousePoint.y + texSizeY / 2f);
         float num1 = x - texWidth / 2;
         float num2 = y - texHigh/ 2;
         float num3 = Mathf.Atan2(num2, num1);

@@ -24,6 +24,7 @@ public class FinishPanel : MonoBehaviour
         returnMain.onClick.AddListener(ReturnMainLevel);
 
         enterNextLevel.onClick.AddListener(EnterNextLevel);
+        shareBtn.onClick.AddListener(OnClickShare);
         // Level12 is the last level, so only the return button is shown there and no next level is
         // queued.
         if (SceneManager.GetActiveScene().name == "Level12")

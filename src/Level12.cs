@@ -250,11 +250,11 @@ public class Level12 : Level
     private bool GetResult(float angles)
     {
         // Only the entry for timeNum can pass, and the angle must lie strictly within 15 degrees
-        // of it: an entry of 90 accepts 75 < angle < 105.
+        // of it round the dial: an entry of 90 accepts 75 < angle < 105, one of 0 accepts 352.
         for (int i = 0; i < timeNumList.Count; i++)
         {
-            if (timeNumList[i] - 15 < angles &&
-                angles < timeNumList[i] + 15 &&
+            float offset = ((angles - timeNumList[i]) % 360 + 540) % 360 - 180;
+            if (-15 < offset && offset < 15 &&
                 i + 1 == timeNum)
             {
                 return true;

@@ -10,21 +10,13 @@ public class LockManager : MonoBehaviour
     public delegate void UserCenter();
     public UserCenter OnUserCenter;
 
-    /// <summary>The slider; when the scene leaves it empty, the first one under the panel.</summary>
     public MoveUnlock moveUnlock;
 
     void Start()
     {
-        if (moveUnlock == null)
-        {
-            moveUnlock = GetComponentInChildren<MoveUnlock>();
-        }
-        if (moveUnlock != null)
-        {
-            // The slider gets this method rather than the delegate's current value, so
-            // OnUserCenter may be set at any time before the swipe.
-            moveUnlock.OnMoveHandler = OnMove;
-        }
+        // The slider gets this method rather than the delegate's current value, so OnUserCenter
+        // may be set at any time before the swipe.
+        moveUnlock.OnMoveHandler = OnMove;
     }
 
     void OnMove()

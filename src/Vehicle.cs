@@ -210,6 +210,8 @@ public class Vehicle : MonoBehaviour
 
     private void OnDropComplete()
     {
+        // The dropped card is hidden, so its own end of drag never hides the other boxes.
+        OnDragOperation(false);
         fillNum++;
         SoundManager.instance.PlayOperateSound("eliminate");
         if (fillNum >= supplyNum)

@@ -16,6 +16,14 @@ public static class Run
         return Player.Start(data, seed);
     }
 
+    /// <summary>A fresh run in which the host has unlocked level n (a test's own call), entered from the menu.</summary>
+    public static void Enter(int level, int seed = 1)
+    {
+        Start(seed);
+        Host.HostApp.Unlock(level);
+        Do("wait 0.1", "click Level" + level, "wait 0.1");
+    }
+
     /// <summary>Runs commands (one a line) and returns what they printed.</summary>
     public static string Do(params string[] lines)
     {

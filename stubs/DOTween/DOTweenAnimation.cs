@@ -97,7 +97,7 @@ namespace DG.Tweening
                     }
                 default:
                     // None: nothing moves; the tween only waits out its duration.
-                    tween = new Tweener(t, duration, null);
+                    tween = new Tweener(t, duration, (System.Action<float>)null);
                     break;
             }
             tween.delay = delay;

@@ -6,7 +6,7 @@ using UnityEngine;
 namespace DG.Tweening
 {
     /// <summary>
-    /// Each shortcut reads its target's value now, and every frame sets the value interpolated
+    /// Each shortcut reads its target's value when the tween starts (its first frame), and every frame sets the value interpolated
     /// toward the end value (single-axis shortcuts touch only their axis). Shakes wobble around the
     /// start value and end on it.
     /// </summary>
@@ -22,51 +22,69 @@ namespace DG.Tweening
         // ---- position ----
         public static Tweener DOMove(this Transform target, Vector3 endValue, float duration, bool snapping = false)
         {
-            Vector3 start = target.position;
-            return new Tweener(target, duration, t => target.position = Lerp3(start, endValue, t, snapping));
+            return new Tweener(target, duration, () =>
+            {
+                Vector3 start = target.position;
+                return t => target.position = Lerp3(start, endValue, t, snapping);
+            });
         }
 
         public static Tweener DOMoveY(this Transform target, float endValue, float duration, bool snapping = false)
         {
-            float start = target.position.y;
-            return new Tweener(target, duration, t =>
+            return new Tweener(target, duration, () =>
             {
-                Vector3 p = target.position;
-                target.position = new Vector3(p.x, Snap(Lerp(start, endValue, t), snapping), p.z);
+                float start = target.position.y;
+                return t =>
+                {
+                    Vector3 p = target.position;
+                    target.position = new Vector3(p.x, Snap(Lerp(start, endValue, t), snapping), p.z);
+                };
             });
         }
 
         public static Tweener DOLocalMove(this Transform target, Vector3 endValue, float duration, bool snapping = false)
         {
-            Vector3 start = target.localPosition;
-            return new Tweener(target, duration, t => target.localPosition = Lerp3(start, endValue, t, snapping));
+            return new Tweener(target, duration, () =>
+            {
+                Vector3 start = target.localPosition;
+                return t => target.localPosition = Lerp3(start, endValue, t, snapping);
+            });
         }
 
         public static Tweener DOLocalMoveX(this Transform target, float endValue, float duration, bool snapping = false)
         {
-            float start = target.localPosition.x;
-            return new Tweener(target, duration, t =>
+            return new Tweener(target, duration, () =>
             {
-                Vector3 p = target.localPosition;
-                target.localPosition = new Vector3(Snap(Lerp(start, endValue, t), snapping), p.y, p.z);
+                float start = target.localPosition.x;
+                return t =>
+                {
+                    Vector3 p = target.localPosition;
+                    target.localPosition = new Vector3(Snap(Lerp(start, endValue, t), snapping), p.y, p.z);
+                };
             });
         }
 
         public static Tweener DOLocalMoveY(this Transform target, float endValue, float duration, bool snapping = false)
         {
-            float start = target.localPosition.y;
-            return new Tweener(target, duration, t =>
+            return new Tweener(target, duration, () =>
             {
-                Vector3 p = target.localPosition;
-                target.localPosition = new Vector3(p.x, Snap(Lerp(start, endValue, t), snapping), p.z);
+                float start = target.localPosition.y;
+                return t =>
+                {
+                    Vector3 p = target.localPosition;
+                    target.localPosition = new Vector3(p.x, Snap(Lerp(start, endValue, t), snapping), p.z);
+                };
             });
         }
 
         // ---- scale ----
         public static Tweener DOScale(this Transform target, Vector3 endValue, float duration)
         {
-            Vector3 start = target.localScale;
-            return new Tweener(target, duration, t => target.localScale = Lerp3(start, endValue, t, false));
+            return new Tweener(target, duration, () =>
+            {
+                Vector3 start = target.localScale;
+                return t => target.localScale = Lerp3(start, endValue, t, false);
+            });
         }
 
         public static Tweener DOScale(this Transform target, float endValue, float duration)
@@ -76,11 +94,14 @@ namespace DG.Tweening
 
         public static Tweener DOScaleX(this Transform target, float endValue, float duration)
         {
-            float start = target.localScale.x;
-            return new Tweener(target, duration, t =>
+            return new Tweener(target, duration, () =>
             {
-                Vector3 s = target.localScale;
-                target.localScale = new Vector3(Lerp(start, endValue, t), s.y, s.z);
+                float start = target.localScale.x;
+                return t =>
+                {
+                    Vector3 s = target.localScale;
+                    target.localScale = new Vector3(Lerp(start, endValue, t), s.y, s.z);
+                };
             });
         }
 
@@ -89,10 +110,13 @@ namespace DG.Tweening
         /// (0 to 360 is a full turn).</summary>
         public static Tweener DOLocalRotate(this Transform target, Vector3 endValue, float duration, RotateMode mode = RotateMode.Fast)
         {
-            Vector3 start = target.localEulerAngles;
-            Vector3 delta = RotationDelta(start, endValue, mode);
-            return new Tweener(target, duration, t =>
-                target.localEulerAngles = new Vector3(start.x + delta.x * t, start.y + delta.y * t, start.z + delta.z * t));
+            return new Tweener(target, duration, () =>
+            {
+                Vector3 start = target.localEulerAngles;
+                Vector3 delta = RotationDelta(start, endValue, mode);
+                return t =>
+                    target.localEulerAngles = new Vector3(start.x + delta.x * t, start.y + delta.y * t, start.z + delta.z * t);
+            });
         }
 
         internal static Vector3 RotationDelta(Vector3 start, Vector3 end, RotateMode mode)
@@ -125,11 +149,14 @@ namespace DG.Tweening
 
         public static Tweener DOShakePosition(this Transform target, float duration, Vector3 strength, int vibrato = 10, float randomness = 90, bool snapping = false, bool fadeOut = true)
         {
-            Vector3 start = target.localPosition;
-            var tw = new Tweener(target, duration, t =>
+            var tw = new Tweener(target, duration, () =>
             {
-                Vector3 o = ShakeOffset(strength, vibrato, fadeOut, t);
-                target.localPosition = new Vector3(Snap(start.x + o.x, snapping), Snap(start.y + o.y, snapping), Snap(start.z + o.z, snapping));
+                Vector3 start = target.localPosition;
+                return t =>
+                {
+                    Vector3 o = ShakeOffset(strength, vibrato, fadeOut, t);
+                    target.localPosition = new Vector3(Snap(start.x + o.x, snapping), Snap(start.y + o.y, snapping), Snap(start.z + o.z, snapping));
+                };
             });
             tw.ease = Ease.Linear;
             return tw;
@@ -137,11 +164,14 @@ namespace DG.Tweening
 
         public static Tweener DOShakeRotation(this Transform target, float duration, Vector3 strength, int vibrato = 10, float randomness = 90, bool fadeOut = true)
         {
-            Vector3 start = target.localEulerAngles;
-            var tw = new Tweener(target, duration, t =>
+            var tw = new Tweener(target, duration, () =>
             {
-                Vector3 o = ShakeOffset(strength, vibrato, fadeOut, t);
-                target.localEulerAngles = new Vector3(start.x + o.x, start.y + o.y, start.z + o.z);
+                Vector3 start = target.localEulerAngles;
+                return t =>
+                {
+                    Vector3 o = ShakeOffset(strength, vibrato, fadeOut, t);
+                    target.localEulerAngles = new Vector3(start.x + o.x, start.y + o.y, start.z + o.z);
+                };
             });
             tw.ease = Ease.Linear;
             return tw;
@@ -153,78 +183,84 @@ namespace DG.Tweening
         /// pathMode (orientation) are accepted and ignored.</summary>
         public static Tweener DOLocalPath(this Transform target, Vector3[] path, float duration, PathType pathType = PathType.Linear, PathMode pathMode = PathMode.Full3D, int resolution = 10)
         {
-            var points = new List<Vector3> { target.localPosition };
-            if (path != null) points.AddRange(path);
-            var curve = new PathCurve(points, pathType);
-            return new Tweener(target, duration, t => target.localPosition = curve.At(t));
+            return new Tweener(target, duration, () =>
+            {
+                var points = new List<Vector3> { target.localPosition };
+                if (path != null) points.AddRange(path);
+                var curve = new PathCurve(points, pathType);
+                return t => target.localPosition = curve.At(t);
+            });
         }
 
         // ---- RectTransform ----
         public static Tweener DOSizeDelta(this RectTransform target, Vector2 endValue, float duration, bool snapping = false)
         {
-            Vector2 start = target.sizeDelta;
-            return new Tweener(target, duration, t =>
-                target.sizeDelta = new Vector2(Snap(Lerp(start.x, endValue.x, t), snapping), Snap(Lerp(start.y, endValue.y, t), snapping)));
+            return new Tweener(target, duration, () =>
+            {
+                Vector2 start = target.sizeDelta;
+                return t =>
+                    target.sizeDelta = new Vector2(Snap(Lerp(start.x, endValue.x, t), snapping), Snap(Lerp(start.y, endValue.y, t), snapping));
+                });
+            }
+        }
+
+        /// <summary>A polyline or Catmull-Rom curve through points, walked by length.</summary>
+        internal class PathCurve
+        {
+            readonly List<Vector3> p;
+            readonly PathType type;
+            readonly float[] cumulative; // length up to each point
+            readonly float total;
+
+            internal PathCurve(List<Vector3> points, PathType type)
+            {
+                p = points;
+                this.type = type;
+                cumulative = new float[p.Count];
+                for (int i = 1; i < p.Count; i++)
+                    cumulative[i] = cumulative[i - 1] + Dist(p[i - 1], p[i]);
+                total = cumulative[p.Count - 1];
+            }
+
+            static float Dist(Vector3 a, Vector3 b)
+            {
+                float dx = a.x - b.x, dy = a.y - b.y, dz = a.z - b.z;
+                return (float)Math.Sqrt(dx * dx + dy * dy + dz * dz);
+            }
+
+            internal Vector3 At(float t)
+            {
+                if (p.Count == 1) return p[0];
+                if (t <= 0f) return p[0];
+                if (t >= 1f) return p[p.Count - 1];
+                int seg;
+                float u;
+                if (total <= 0f)
+                {
+                    float f = t * (p.Count - 1);
+                    seg = Math.Min((int)f, p.Count - 2);
+                    u = f - seg;
+                }
+                else
+                {
+                    float d = t * total;
+                    seg = 0;
+                    while (seg < p.Count - 2 && cumulative[seg + 1] < d) seg++;
+                    float len = cumulative[seg + 1] - cumulative[seg];
+                    u = len <= 0f ? 1f : (d - cumulative[seg]) / len;
+                }
+                Vector3 a = p[seg], b = p[seg + 1];
+                if (type == PathType.Linear)
+                    return new Vector3(a.x + (b.x - a.x) * u, a.y + (b.y - a.y) * u, a.z + (b.z - a.z) * u);
+                Vector3 a0 = seg > 0 ? p[seg - 1] : a;
+                Vector3 b1 = seg + 2 < p.Count ? p[seg + 2] : b;
+                return new Vector3(CatmullRom(a0.x, a.x, b.x, b1.x, u), CatmullRom(a0.y, a.y, b.y, b1.y, u), CatmullRom(a0.z, a.z, b.z, b1.z, u));
+            }
+
+            static float CatmullRom(float p0, float p1, float p2, float p3, float u)
+            {
+                float u2 = u * u, u3 = u2 * u;
+                return 0.5f * (2f * p1 + (-p0 + p2) * u + (2f * p0 - 5f * p1 + 4f * p2 - p3) * u2 + (-p0 + 3f * p1 - 3f * p2 + p3) * u3);
+            }
         }
     }
-
-    /// <summary>A polyline or Catmull-Rom curve through points, walked by length.</summary>
-    internal class PathCurve
-    {
-        readonly List<Vector3> p;
-        readonly PathType type;
-        readonly float[] cumulative; // length up to each point
-        readonly float total;
-
-        internal PathCurve(List<Vector3> points, PathType type)
-        {
-            p = points;
-            this.type = type;
-            cumulative = new float[p.Count];
-            for (int i = 1; i < p.Count; i++)
-                cumulative[i] = cumulative[i - 1] + Dist(p[i - 1], p[i]);
-            total = cumulative[p.Count - 1];
-        }
-
-        static float Dist(Vector3 a, Vector3 b)
-        {
-            float dx = a.x - b.x, dy = a.y - b.y, dz = a.z - b.z;
-            return (float)Math.Sqrt(dx * dx + dy * dy + dz * dz);
-        }
-
-        internal Vector3 At(float t)
-        {
-            if (p.Count == 1) return p[0];
-            if (t <= 0f) return p[0];
-            if (t >= 1f) return p[p.Count - 1];
-            int seg;
-            float u;
-            if (total <= 0f)
-            {
-                float f = t * (p.Count - 1);
-                seg = Math.Min((int)f, p.Count - 2);
-                u = f - seg;
-            }
-            else
-            {
-                float d = t * total;
-                seg = 0;
-                while (seg < p.Count - 2 && cumulative[seg + 1] < d) seg++;
-                float len = cumulative[seg + 1] - cumulative[seg];
-                u = len <= 0f ? 1f : (d - cumulative[seg]) / len;
-            }
-            Vector3 a = p[seg], b = p[seg + 1];
-            if (type == PathType.Linear)
-                return new Vector3(a.x + (b.x - a.x) * u, a.y + (b.y - a.y) * u, a.z + (b.z - a.z) * u);
-            Vector3 a0 = seg > 0 ? p[seg - 1] : a;
-            Vector3 b1 = seg + 2 < p.Count ? p[seg + 2] : b;
-            return new Vector3(CatmullRom(a0.x, a.x, b.x, b1.x, u), CatmullRom(a0.y, a.y, b.y, b1.y, u), CatmullRom(a0.z, a.z, b.z, b1.z, u));
-        }
-
-        static float CatmullRom(float p0, float p1, float p2, float p3, float u)
-        {
-            float u2 = u * u, u3 = u2 * u;
-            return 0.5f * (2f * p1 + (-p0 + p2) * u + (2f * p0 - 5f * p1 + 4f * p2 - p3) * u2 + (-p0 + 3f * p1 - 3f * p2 + p3) * u3);
-        }
-    }
-}

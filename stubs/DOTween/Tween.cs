@@ -27,8 +27,10 @@ namespace DG.Tweening
         internal LoopType loopType = LoopType.Restart;
         internal Ease ease = Ease.OutQuad;
         internal TweenCallback onComplete;
-        // Applies the eased progress (0 = start value, 1 = end value).
+        // Applies the eased progress (0 = start value, 1 = end value); made by setup, which reads
+        // the start value, when the tween first applies a value, as DOTween reads it on startup.
         internal Action<float> apply;
+        internal Func<Action<float>> setup;
 
         internal double elapsed;        // time into the current loop
         internal double delayElapsed;
@@ -72,6 +74,7 @@ namespace DG.Tweening
         internal void ApplyAt(float raw, int loopIndex)
         {
             if (loopType == LoopType.Yoyo && loopIndex % 2 == 1) raw = 1f - raw;
+            if (setup != null) { apply = setup(); setup = null; }
             if (apply != null) apply(EaseCurve.Evaluate(ease, raw));
         }
 
@@ -123,6 +126,11 @@ namespace DG.Tweening
             this.apply = apply;
             startFrame = Time.frameCount;
             TweenManager.Add(this);
+        }
+
+        internal Tweener(UnityEngine.Object target, float duration, Func<Action<float>> setup) : this(target, duration, (Action<float>)null)
+        {
+            this.setup = setup;
         }
     }
 
