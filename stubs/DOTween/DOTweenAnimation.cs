@@ -4,22 +4,17 @@ using UnityEngine.Events;
 
 namespace DG.Tweening
 {
-    public enum DOTweenAnimationType { None, Move, LocalMove, Rotate, LocalRotate, Scale }
+    public enum DOTweenAnimationType { None, LocalMove }
 
     /// <summary>
     /// Makes its tween on Start when autoPlay (else on the first DOPlay/DORestart), capturing the
-    /// transform's value then as the start value; invokes onComplete when the last loop ends.
+    /// transform's value then as the start value; invokes onComplete when it ends.
     /// </summary>
     public class DOTweenAnimation : MonoBehaviour
     {
         public DOTweenAnimationType animationType = DOTweenAnimationType.None;
         public Vector3 endValueV3;
         public float duration = 1f;
-        public float delay;
-        public int loops = 1;
-        public LoopType loopType = LoopType.Restart;
-        public Ease easeType = Ease.OutQuad;
-        public bool isRelative;
         public bool autoPlay = true;
         public UnityEvent onComplete = new UnityEvent();
 
@@ -53,55 +48,18 @@ namespace DG.Tweening
             tween.Restart();
         }
 
-        public void DOPause()
-        {
-            if (tween != null) tween.Pause();
-        }
-
-        public void DOKill()
-        {
-            if (tween != null) tween.Kill();
-            tween = null;
-        }
-
         private void CreateTween()
         {
-            Transform t = transform;
-            Vector3 end = endValueV3;
             switch (animationType)
             {
-                case DOTweenAnimationType.Move:
-                    if (isRelative) end = t.position + endValueV3;
-                    tween = t.DOMove(end, duration);
-                    break;
                 case DOTweenAnimationType.LocalMove:
-                    if (isRelative) end = t.localPosition + endValueV3;
-                    tween = t.DOLocalMove(end, duration);
+                    tween = transform.DOLocalMove(endValueV3, duration);
                     break;
-                case DOTweenAnimationType.Scale:
-                    if (isRelative) end = t.localScale + endValueV3;
-                    tween = t.DOScale(end, duration);
-                    break;
-                case DOTweenAnimationType.LocalRotate:
-                    if (isRelative) end = t.localEulerAngles + endValueV3;
-                    tween = t.DOLocalRotate(end, duration, isRelative ? RotateMode.FastBeyond360 : RotateMode.Fast);
-                    break;
-                case DOTweenAnimationType.Rotate:
-                    {
-                        Vector3 start = t.eulerAngles;
-                        if (isRelative) end = start + endValueV3;
-                        Vector3 delta = ShortcutExtensions.RotationDelta(start, end, isRelative ? RotateMode.FastBeyond360 : RotateMode.Fast);
-                        tween = new Tweener(t, duration, p =>
-                            t.eulerAngles = new Vector3(start.x + delta.x * p, start.y + delta.y * p, start.z + delta.z * p));
-                        break;
-                    }
                 default:
                     // None: nothing moves; the tween only waits out its duration.
-                    tween = new Tweener(t, duration, (System.Action<float>)null);
+                    tween = new Tweener(transform, duration, (System.Action<float>)null);
                     break;
             }
-            tween.delay = delay;
-            tween.SetLoops(loops, loopType).SetEase(easeType);
             tween.OnComplete(() => onComplete.Invoke());
         }
     }

@@ -12,8 +12,6 @@ namespace DG.Tweening
     {
         public List<Vector3> wps = new List<Vector3>();
         public float duration = 1f;
-        public PathType pathType = PathType.Linear;
-        public int loops = 1;
 
         private Tweener tween;
 
@@ -21,7 +19,7 @@ namespace DG.Tweening
         public void DOPlay()
         {
             if (tween == null)
-                tween = transform.DOLocalPath(wps.ToArray(), duration, pathType, PathMode.Full3D, 10).SetLoops(loops).SetEase(Ease.Linear);
+                tween = transform.DOLocalPath(wps.ToArray(), duration).SetEase(Ease.Linear);
             else
                 tween.Play();
         }

@@ -87,11 +87,6 @@ namespace DG.Tweening
             });
         }
 
-        public static Tweener DOScale(this Transform target, float endValue, float duration)
-        {
-            return DOScale(target, new Vector3(endValue, endValue, endValue), duration);
-        }
-
         public static Tweener DOScaleX(this Transform target, float endValue, float duration)
         {
             return new Tweener(target, duration, () =>
@@ -119,7 +114,7 @@ namespace DG.Tweening
             });
         }
 
-        internal static Vector3 RotationDelta(Vector3 start, Vector3 end, RotateMode mode)
+        static Vector3 RotationDelta(Vector3 start, Vector3 end, RotateMode mode)
         {
             if (mode != RotateMode.Fast) return new Vector3(end.x - start.x, end.y - start.y, end.z - start.z);
             return new Vector3(ShortestAngle(start.x, end.x), ShortestAngle(start.y, end.y), ShortestAngle(start.z, end.z));
@@ -178,16 +173,16 @@ namespace DG.Tweening
         }
 
         // ---- paths ----
-        /// <summary>From the current local position through each waypoint. Linear: straight segments
-        /// at constant speed; CatmullRom: a smooth curve through the same points. resolution and
-        /// pathMode (orientation) are accepted and ignored.</summary>
+        /// <summary>From the current local position through each waypoint, in straight segments at
+        /// constant speed (pathType Linear). resolution and pathMode (orientation) are accepted and
+        /// ignored.</summary>
         public static Tweener DOLocalPath(this Transform target, Vector3[] path, float duration, PathType pathType = PathType.Linear, PathMode pathMode = PathMode.Full3D, int resolution = 10)
         {
             return new Tweener(target, duration, () =>
             {
                 var points = new List<Vector3> { target.localPosition };
                 if (path != null) points.AddRange(path);
-                var curve = new PathCurve(points, pathType);
+                var curve = new PathCurve(points);
                 return t => target.localPosition = curve.At(t);
             });
         }
@@ -204,18 +199,16 @@ namespace DG.Tweening
             }
         }
 
-        /// <summary>A polyline or Catmull-Rom curve through points, walked by length.</summary>
+        /// <summary>A polyline through points, walked by length.</summary>
         internal class PathCurve
         {
             readonly List<Vector3> p;
-            readonly PathType type;
             readonly float[] cumulative; // length up to each point
             readonly float total;
 
-            internal PathCurve(List<Vector3> points, PathType type)
+            internal PathCurve(List<Vector3> points)
             {
                 p = points;
-                this.type = type;
                 cumulative = new float[p.Count];
                 for (int i = 1; i < p.Count; i++)
                     cumulative[i] = cumulative[i - 1] + Dist(p[i - 1], p[i]);
@@ -250,17 +243,7 @@ namespace DG.Tweening
                     u = len <= 0f ? 1f : (d - cumulative[seg]) / len;
                 }
                 Vector3 a = p[seg], b = p[seg + 1];
-                if (type == PathType.Linear)
-                    return new Vector3(a.x + (b.x - a.x) * u, a.y + (b.y - a.y) * u, a.z + (b.z - a.z) * u);
-                Vector3 a0 = seg > 0 ? p[seg - 1] : a;
-                Vector3 b1 = seg + 2 < p.Count ? p[seg + 2] : b;
-                return new Vector3(CatmullRom(a0.x, a.x, b.x, b1.x, u), CatmullRom(a0.y, a.y, b.y, b1.y, u), CatmullRom(a0.z, a.z, b.z, b1.z, u));
-            }
-
-            static float CatmullRom(float p0, float p1, float p2, float p3, float u)
-            {
-                float u2 = u * u, u3 = u2 * u;
-                return 0.5f * (2f * p1 + (-p0 + p2) * u + (2f * p0 - 5f * p1 + 4f * p2 - p3) * u2 + (-p0 + 3f * p1 - 3f * p2 + p3) * u3);
+                return new Vector3(a.x + (b.x - a.x) * u, a.y + (b.y - a.y) * u, a.z + (b.z - a.z) * u);
             }
         }
     }

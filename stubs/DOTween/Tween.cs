@@ -7,11 +7,10 @@ namespace DG.Tweening
 {
     public delegate void TweenCallback();
 
-    public enum Ease { Unset, Linear, InSine, OutSine, InOutSine, InQuad, OutQuad, InOutQuad, InCubic, OutCubic, InOutCubic, InBack, OutBack, InOutBack }
-    public enum LoopType { Restart, Yoyo, Incremental }
-    public enum PathType { Linear, CatmullRom }
-    public enum PathMode { Ignore, Full3D, TopDown2D, Sidescroller2D }
-    public enum RotateMode { Fast, FastBeyond360, WorldAxisAdd, LocalAxisAdd }
+    public enum Ease { Linear, OutQuad, OutBack }
+    public enum PathType { Linear }
+    public enum PathMode { Full3D }
+    public enum RotateMode { Fast, FastBeyond360 }
 
     /// <summary>
     /// A running interpolation. It advances on scaled time once a frame (from the frame after it
@@ -22,9 +21,7 @@ namespace DG.Tweening
     {
         internal UnityEngine.Object target;
         internal float duration;
-        internal float delay;
         internal int loops = 1;
-        internal LoopType loopType = LoopType.Restart;
         internal Ease ease = Ease.OutQuad;
         internal TweenCallback onComplete;
         // Applies the eased progress (0 = start value, 1 = end value); made by setup, which reads
@@ -33,7 +30,6 @@ namespace DG.Tweening
         internal Func<Action<float>> setup;
 
         internal double elapsed;        // time into the current loop
-        internal double delayElapsed;
         internal int completedLoops;
         internal bool playing = true;
         internal bool killed;
@@ -44,7 +40,7 @@ namespace DG.Tweening
             if (killed) return;
             if (complete)
             {
-                ApplyAt(1f, loops < 0 ? 0 : Math.Max(loops - 1, 0));
+                ApplyAt(1f);
                 killed = true;
                 TweenManager.Remove(this);
                 TweenManager.Invoke(onComplete);
@@ -62,18 +58,16 @@ namespace DG.Tweening
         internal void Restart()
         {
             elapsed = 0;
-            delayElapsed = 0;
             completedLoops = 0;
             killed = false;
             playing = true;
             startFrame = Time.frameCount;
-            ApplyAt(0f, 0);
+            ApplyAt(0f);
             TweenManager.Add(this);
         }
 
-        internal void ApplyAt(float raw, int loopIndex)
+        internal void ApplyAt(float raw)
         {
-            if (loopType == LoopType.Yoyo && loopIndex % 2 == 1) raw = 1f - raw;
             if (setup != null) { apply = setup(); setup = null; }
             if (apply != null) apply(EaseCurve.Evaluate(ease, raw));
         }
@@ -90,12 +84,6 @@ namespace DG.Tweening
         // then calls OnComplete (which may restart it or make new tweens).
         internal void Advance(float dt)
         {
-            if (delayElapsed < delay)
-            {
-                delayElapsed += dt;
-                if (delayElapsed < delay) return;
-                dt = (float)(delayElapsed - delay);
-            }
             elapsed += dt;
             const double eps = 1e-4;
             while (elapsed >= duration - eps)
@@ -103,7 +91,7 @@ namespace DG.Tweening
                 completedLoops++;
                 if (loops >= 0 && completedLoops >= Math.Max(loops, 1))
                 {
-                    ApplyAt(1f, completedLoops - 1);
+                    ApplyAt(1f);
                     killed = true;
                     TweenManager.Remove(this);
                     TweenManager.Invoke(onComplete);
@@ -113,7 +101,7 @@ namespace DG.Tweening
                 if (elapsed < 0 || duration <= 0) elapsed = 0;
                 if (duration <= 0) break;
             }
-            ApplyAt(duration <= 0 ? 0f : (float)(elapsed / duration), completedLoops);
+            ApplyAt(duration <= 0 ? 0f : (float)(elapsed / duration));
         }
     }
 
@@ -150,12 +138,6 @@ namespace DG.Tweening
             return t;
         }
 
-        public static T SetLoops<T>(this T t, int loops, LoopType loopType) where T : Tween
-        {
-            if (t != null) t.loopType = loopType;
-            return SetLoops(t, loops);
-        }
-
         public static T SetEase<T>(this T t, Ease ease) where T : Tween
         {
             if (t != null) t.ease = ease;
@@ -163,19 +145,9 @@ namespace DG.Tweening
         }
     }
 
-    /// <summary>Global controls.</summary>
-    public static class DOTween
-    {
-        /// <summary>Kills every tween (e.g. after UnityEngine.Engine.Reset()).</summary>
-        public static void KillAll(bool complete = false)
-        {
-            foreach (var t in TweenManager.Snapshot()) t.Kill(complete);
-        }
-    }
-
     internal static class EaseCurve
     {
-        const float C1 = 1.70158f, C2 = C1 * 1.525f, C3 = C1 + 1f;
+        const float C1 = 1.70158f, C3 = C1 + 1f;
 
         internal static float Evaluate(Ease ease, float t)
         {
@@ -184,20 +156,7 @@ namespace DG.Tweening
             switch (ease)
             {
                 case Ease.Linear: return t;
-                case Ease.InSine: return 1f - (float)Math.Cos(t * Math.PI / 2);
-                case Ease.OutSine: return (float)Math.Sin(t * Math.PI / 2);
-                case Ease.InOutSine: return -((float)Math.Cos(Math.PI * t) - 1f) / 2f;
-                case Ease.InQuad: return t * t;
-                case Ease.InOutQuad: return t < 0.5f ? 2f * t * t : 1f - (-2f * t + 2f) * (-2f * t + 2f) / 2f;
-                case Ease.InCubic: return t * t * t;
-                case Ease.OutCubic: { float u = 1f - t; return 1f - u * u * u; }
-                case Ease.InOutCubic: return t < 0.5f ? 4f * t * t * t : 1f - (float)Math.Pow(-2f * t + 2f, 3) / 2f;
-                case Ease.InBack: return C3 * t * t * t - C1 * t * t;
                 case Ease.OutBack: { float u = t - 1f; return 1f + C3 * u * u * u + C1 * u * u; }
-                case Ease.InOutBack:
-                    return t < 0.5f
-                        ? (float)(Math.Pow(2 * t, 2) * ((C2 + 1) * 2 * t - C2)) / 2f
-                        : (float)(Math.Pow(2 * t - 2, 2) * ((C2 + 1) * (t * 2 - 2) + C2) + 2) / 2f;
                 default: { float u = 1f - t; return 1f - u * u; } // OutQuad, DOTween's default
             }
         }

@@ -15,21 +15,17 @@ namespace Spine
 
         public string Name { get; private set; }
         public float Duration { get; private set; }
-
-        public override string ToString() { return Name; }
     }
 
     /// <summary>One animation playing on a track.</summary>
     public class TrackEntry
     {
-        internal TrackEntry(int trackIndex, Animation animation, bool loop)
+        internal TrackEntry(Animation animation, bool loop)
         {
-            TrackIndex = trackIndex;
             Animation = animation;
             Loop = loop;
         }
 
-        public int TrackIndex { get; private set; }
         public Animation Animation { get; private set; }
         public bool Loop { get; set; }
         /// <summary>Seconds this entry has played.</summary>
@@ -57,7 +53,7 @@ namespace Spine
 
         public TrackEntry SetAnimation(int trackIndex, string animationName, bool loop)
         {
-            var entry = new TrackEntry(trackIndex, new Animation(animationName, 1f), loop);
+            var entry = new TrackEntry(new Animation(animationName, 1f), loop);
             tracks[trackIndex] = entry;
             return entry;
         }

@@ -6,7 +6,6 @@ namespace UnityEngine
 {
     public class Sprite : Object
     {
-        public Sprite() { }
         public Sprite(string name) { this.name = name; }
     }
 
@@ -34,7 +33,6 @@ namespace UnityEngine
         }
         public Color[] GetPixels() { return (Color[])pixels.Clone(); }
         public void SetPixels(Color[] colors) { Array.Copy(colors, pixels, Math.Min(colors.Length, pixels.Length)); }
-        public Color GetPixel(int x, int y) { return x < 0 || y < 0 || x >= width || y >= height ? Color.clear : pixels[y * width + x]; }
         public void SetPixel(int x, int y, Color color) { if (x >= 0 && y >= 0 && x < width && y < height) pixels[y * width + x] = color; }
         public void Apply() { }
     }
@@ -44,13 +42,9 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public bool loop;
-        public bool mute;
-        public bool playOnAwake;
-        public float volume = 1;
         float startedAt;
         bool playing;
 
-        public float time { get { return playing ? Time.unscaledTime - startedAt : 0; } }
         public bool isPlaying { get { return playing && clip != null && (loop || Time.unscaledTime - startedAt < clip.length); } }
 
         public void Play()
@@ -65,6 +59,5 @@ namespace UnityEngine
             if (oneShot != null) Engine.Report("sound " + oneShot.name);
         }
         public void Stop() { playing = false; }
-        public void Pause() { playing = false; }
     }
 }

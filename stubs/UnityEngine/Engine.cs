@@ -45,7 +45,7 @@ namespace UnityEngine
             Time.Reset();
         }
 
-        /// <summary>One frame: pending Starts, Update, coroutines, tweens, LateUpdate, then end-of-frame work.</summary>
+        /// <summary>One frame: pending Starts, Update, coroutines, tweens, then end-of-frame work.</summary>
         public static void Step(float dt = 1f / 30)
         {
             Time.Advance(dt);
@@ -63,7 +63,6 @@ namespace UnityEngine
             foreach (MonoBehaviour mb in scripts) if (mb.started && Live(mb)) Call(mb, "Update");
             RunRoutines();
             if (Ticked != null) Ticked();
-            foreach (MonoBehaviour mb in scripts) if (mb.started && Live(mb)) Call(mb, "LateUpdate");
             Flush();
             Input.EndFrame();
         }
@@ -262,7 +261,6 @@ namespace UnityEngine
         {
             var copy = new GameObject(source.name);
             copy.active = source.active;
-            copy.tag = source.tag;
             Transform from = source.transform, to = copy.transform;
             to.localPosition = from.localPosition;
             to.localScale = from.localScale;
@@ -360,12 +358,6 @@ namespace UnityEngine
             return r.handle;
         }
 
-        internal static void StopCoroutine(Coroutine c)
-        {
-            if (c == null) return;
-            c.done = true;
-            routines.RemoveAll(r => r.handle == c);
-        }
         internal static void StopCoroutines(MonoBehaviour owner) { routines.RemoveAll(r => r.owner == owner); }
 
         static void Advance(Routine r)
@@ -403,14 +395,12 @@ namespace UnityEngine
         }
     }
 
-    public class YieldInstruction { }
-    public sealed class Coroutine : YieldInstruction { internal bool done; }
-    public sealed class WaitForSeconds : YieldInstruction
+    public sealed class Coroutine { internal bool done; }
+    public sealed class WaitForSeconds
     {
         internal float seconds;
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
-    public sealed class WaitForEndOfFrame : YieldInstruction { }
     public abstract class CustomYieldInstruction : IEnumerator
     {
         public abstract bool keepWaiting { get; }
@@ -419,12 +409,10 @@ namespace UnityEngine
         public void Reset() { }
     }
 
-    public class AsyncOperation : YieldInstruction
+    public class AsyncOperation
     {
         Action<AsyncOperation> done;
         public bool isDone { get; private set; }
-        public float progress { get { return isDone ? 1 : 0; } }
-        public bool allowSceneActivation { get; set; } = true;
         /// <summary>A handler added after the operation finished is called at once, as in Unity.</summary>
         public event Action<AsyncOperation> completed
         {
@@ -444,7 +432,6 @@ namespace UnityEngine
         public static float unscaledDeltaTime { get; private set; }
         public static float time { get; private set; }
         public static float unscaledTime { get; private set; }
-        public static float realtimeSinceStartup { get { return unscaledTime; } }
         public static int frameCount { get; private set; }
         public static float timeScale { get; set; } = 1;
         internal static void Advance(float dt)

@@ -16,15 +16,11 @@ namespace UnityEngine.EventSystems
     public interface IEndDragHandler : IEventSystemHandler { void OnEndDrag(PointerEventData eventData); }
     public interface IDropHandler : IEventSystemHandler { void OnDrop(PointerEventData eventData); }
 
-    public class BaseEventData { }
-
-    public class PointerEventData : BaseEventData
+    public class PointerEventData
     {
         public Vector2 position;
         public Vector2 delta;
-        public Vector2 pressPosition;
         public GameObject pointerDrag;
-        public GameObject pointerPress;
         public bool dragging;
         public Camera pressEventCamera { get { return Camera.main; } }
         public bool IsPointerMoving() { return delta.x != 0 || delta.y != 0; }
@@ -75,10 +71,8 @@ namespace UnityEngine.EventSystems
             Input.SetPointer(position, true);
             if (target == null) target = HitTest(position);
             pressed = target;
-            data = new PointerEventData { position = position, pressPosition = position };
-            GameObject down = Handler<IPointerDownHandler>(target);
-            Execute<IPointerDownHandler>(down, h => h.OnPointerDown(data));
-            data.pointerPress = down ?? Handler<IPointerClickHandler>(target);
+            data = new PointerEventData { position = position };
+            Execute<IPointerDownHandler>(Handler<IPointerDownHandler>(target), h => h.OnPointerDown(data));
             data.pointerDrag = Handler<IDragHandler>(target);
         }
 

@@ -7,7 +7,7 @@ using System.IO;
 
 namespace UnityEngine
 {
-    public enum RuntimePlatform { OSXEditor, OSXPlayer, WindowsPlayer, WindowsEditor, IPhonePlayer, Android, LinuxPlayer, LinuxEditor }
+    public enum RuntimePlatform { WindowsEditor, IPhonePlayer, Android }
 
     public static class Application
     {
@@ -67,20 +67,12 @@ namespace UnityEngine
             File.WriteAllLines(FilePath, lines);
         }
         public static bool HasKey(string key) { return Values.ContainsKey(key); }
-        public static void DeleteKey(string key) { Values.Remove(key); Save(); }
-        public static void DeleteAll() { Values.Clear(); Save(); }
         public static void SetInt(string key, int value) { Set(key, value.ToString()); }
-        public static void SetFloat(string key, float value) { Set(key, value.ToString(System.Globalization.CultureInfo.InvariantCulture)); }
         public static void SetString(string key, string value) { Set(key, value); }
         public static int GetInt(string key, int defaultValue = 0)
         {
             string s; int v;
             return Values.TryGetValue(key, out s) && int.TryParse(s, out v) ? v : defaultValue;
-        }
-        public static float GetFloat(string key, float defaultValue = 0)
-        {
-            string s; float v;
-            return Values.TryGetValue(key, out s) && float.TryParse(s, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out v) ? v : defaultValue;
         }
         public static string GetString(string key, string defaultValue = "")
         {
@@ -89,10 +81,7 @@ namespace UnityEngine
         }
     }
 
-    public class AssetBundle : Object
-    {
-        public void Unload(bool unloadAllLoadedObjects) { }
-    }
+    public class AssetBundle : Object { }
 
     public static class Caching
     {
@@ -145,31 +134,27 @@ namespace UnityEngine
                 return true;
             }
         }
-        public float progress { get { return isDone ? 1 : 0; } }
         public override bool keepWaiting { get { return !isDone; } }
-        public byte[] bytesData { get { return isDone ? bytes : null; } }
         public AssetBundle assetBundle { get { return isDone && error == null ? new AssetBundle { name = Path.GetFileName(path) } : null; } }
         public void Dispose() { bytes = null; }
     }
 
-    /// <summary>The pointer the player drives: down/up are seen during the frame after they happen.</summary>
+    /// <summary>The pointer the player drives: a release is seen during the frame after it happens.</summary>
     public static class Input
     {
         static Vector2 pointer;
-        static bool down, downPending, upPending, downNow, upNow;
+        static bool down, upPending, upNow;
         public static Vector3 mousePosition { get { return pointer; } }
         public static bool GetMouseButton(int button) { return button == 0 && down; }
-        public static bool GetMouseButtonDown(int button) { return button == 0 && downNow; }
         public static bool GetMouseButtonUp(int button) { return button == 0 && upNow; }
         public static void SetPointer(Vector2 position, bool pressed)
         {
             pointer = position;
-            if (pressed && !down) downPending = true;
             if (!pressed && down) upPending = true;
             down = pressed;
         }
-        internal static void BeginFrame() { downNow = downPending; upNow = upPending; downPending = upPending = false; }
-        internal static void EndFrame() { downNow = upNow = false; }
+        internal static void BeginFrame() { upNow = upPending; upPending = false; }
+        internal static void EndFrame() { upNow = false; }
     }
 
     public class Camera : Behaviour
@@ -178,12 +163,10 @@ namespace UnityEngine
         /// <summary>One camera whose screen and world points are the same (one unit a pixel).</summary>
         public static Camera main { get { return mainCamera ?? (mainCamera = new Camera()); } }
         public Vector3 WorldToScreenPoint(Vector3 position) { return position; }
-        public Vector3 ScreenToWorldPoint(Vector3 position) { return position; }
     }
 
     public static class Screen
     {
-        public static int width { get; set; } = 1920;
         public static int height { get; set; } = 1080;
     }
 

@@ -8,8 +8,6 @@ namespace UnityEngine.UI
 {
     public class Graphic : MonoBehaviour
     {
-        public Color color = Color.white;
-        public bool raycastTarget = true;
         public RectTransform rectTransform { get { return (RectTransform)transform; } }
     }
 
@@ -44,6 +42,5 @@ namespace UnityEngine.UI
     public class Scrollbar : Selectable
     {
         public float size;
-        public float value;
     }
 }
