@@ -117,7 +117,6 @@ public class Vehicle : MonoBehaviour
         for (int i = 0; i < numDragList.Count; i++)
         {
             numDragList[i].gameObject.SetActive(true);
-            numDragList[i].OnOperation = OnDragOperation;
         }
     }
 

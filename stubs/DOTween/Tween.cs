@@ -40,14 +40,21 @@ namespace DG.Tweening
             if (killed) return;
             if (complete)
             {
-                ApplyAt(1f);
-                killed = true;
-                TweenManager.Remove(this);
-                TweenManager.Invoke(onComplete);
+                Finish();
                 return;
             }
             killed = true;
             TweenManager.Remove(this);
+        }
+
+        // Sets the end value, leaves the manager, then calls OnComplete (which may restart the
+        // tween or make new ones).
+        void Finish()
+        {
+            ApplyAt(1f);
+            killed = true;
+            TweenManager.Remove(this);
+            TweenManager.Invoke(onComplete);
         }
 
         public void Pause() { playing = false; }
@@ -80,8 +87,7 @@ namespace DG.Tweening
             return component != null && component.gameObject == null;
         }
 
-        // One frame of dt seconds; on the end of the last loop the tween leaves the manager and
-        // then calls OnComplete (which may restart it or make new tweens).
+        // One frame of dt seconds; the end of the last loop finishes the tween.
         internal void Advance(float dt)
         {
             elapsed += dt;
@@ -91,10 +97,7 @@ namespace DG.Tweening
                 completedLoops++;
                 if (loops >= 0 && completedLoops >= Math.Max(loops, 1))
                 {
-                    ApplyAt(1f);
-                    killed = true;
-                    TweenManager.Remove(this);
-                    TweenManager.Invoke(onComplete);
+                    Finish();
                     return;
                 }
                 elapsed -= duration;
