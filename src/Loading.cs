@@ -44,9 +44,6 @@ public class Loading : MonoBehaviour
 
     void SetFill(float value)
     {
-        if (fill != null)
-        {
-            fill.fillAmount = value;
-        }
+        fill.fillAmount = value;
     }
 }

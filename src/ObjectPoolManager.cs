@@ -18,15 +18,10 @@ public class ObjectPoolManager : UnitySingleton<ObjectPoolManager>
     private Dictionary<string, Pool> pools = new Dictionary<string, Pool>();
 
     /// <summary>
-    /// Makes a pool of initial inactive copies of prefab that keeps at most max of them. A name
-    /// that already has a pool keeps the old one.
+    /// Makes a pool of initial inactive copies of prefab that keeps at most max of them.
     /// </summary>
     public void CreatePool(string name, int initial, int max, GameObject prefab)
     {
-        if (pools.ContainsKey(name))
-        {
-            return;
-        }
         Pool pool = new Pool();
         pool.prefab = prefab;
         pool.max = max;
@@ -42,30 +37,18 @@ public class ObjectPoolManager : UnitySingleton<ObjectPoolManager>
 
     /// <summary>
     /// Hands out an active object of the pool, or a new copy of the prefab when the pool is empty.
-    /// It stays under this object until the caller moves it. Null for an unknown name, or when
-    /// the pool is empty and its prefab has been destroyed (e.g. with the scene that held it).
+    /// It stays under this object until the caller moves it.
     /// </summary>
     public GameObject Get(string name)
     {
-        Pool pool;
-        if (!pools.TryGetValue(name, out pool))
-        {
-            Debug.LogError("ObjectPoolManager: no pool named " + name);
-            return null;
-        }
-        GameObject obj = null;
-        // Copies destroyed by someone else while pooled are skipped.
-        while (obj == null && pool.objects.Count > 0)
+        Pool pool = pools[name];
+        GameObject obj;
+        if (pool.objects.Count > 0)
         {
             obj = pool.objects.Pop();
         }
-        if (obj == null)
+        else
         {
-            if (pool.prefab == null)
-            {
-                Debug.LogError("ObjectPoolManager: the prefab of pool " + name + " is gone");
-                return null;
-            }
             obj = NewCopy(pool);
             obj.transform.SetParent(transform);
         }
@@ -74,26 +57,12 @@ public class ObjectPoolManager : UnitySingleton<ObjectPoolManager>
     }
 
     /// <summary>
-    /// Takes obj back, inactive, under this object; when the pool already holds max objects (or
-    /// there is no pool of that name) obj is destroyed instead.
+    /// Takes obj back, inactive, under this object; when the pool already holds max objects obj
+    /// is destroyed instead.
     /// </summary>
     public void Release(string name, GameObject obj)
     {
-        if (obj == null)
-        {
-            return;
-        }
-        Pool pool;
-        if (!pools.TryGetValue(name, out pool))
-        {
-            Debug.LogWarning("ObjectPoolManager: no pool named " + name + ", destroying " + obj.name);
-            Destroy(obj);
-            return;
-        }
-        if (pool.objects.Contains(obj))
-        {
-            return;
-        }
+        Pool pool = pools[name];
         if (pool.objects.Count >= pool.max)
         {
             Destroy(obj);

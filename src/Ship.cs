@@ -32,17 +32,6 @@ public class Ship : MonoBehaviour
     /// </summary>
     public Duck duck;
 
-    // The hull sails in from the right to x 0 and off to the left.
-    private const float shipInX = 2000;
-    private const float shipOutX = -2200;
-    private const float shipMoveTime = 2;
-    // The shore ducks wait at y -400 (where Duck sends a failed drag back), from x -500 in steps
-    // of 250, and swim in from x 2210 one every 0.3 s.
-    private const float duckStartX = 2210;
-    private const float duckY = -400;
-    private const float duckFirstX = -500;
-    private const float duckSpace = 250;
-
     private List<Duck> duckList = new List<Duck>();
     private bool isBalloon;
     private int needNum;
@@ -68,7 +57,7 @@ public class Ship : MonoBehaviour
         if (isBalloon)
         {
             // Seats 0..num open, each for the duck with its own index.
-            for (int i = 0; i <= num && i < duckDropList.Count; i++)
+            for (int i = 0; i <= num; i++)
             {
                 duckDropList[i].result = false;
                 needNum++;
@@ -83,7 +72,7 @@ public class Ship : MonoBehaviour
         else
         {
             // Seats 0..num (all five for num 4) are used; the rest stay closed.
-            for (int i = 0; i <= num && i < duckDropList.Count; i++)
+            for (int i = 0; i <= num; i++)
             {
                 if (haveNum.Contains(i))
                 {
@@ -105,8 +94,8 @@ public class Ship : MonoBehaviour
         }
 
         Vector3 pos = shipImg.transform.localPosition;
-        shipImg.transform.localPosition = new Vector3(shipInX, pos.y, pos.z);
-        shipImg.transform.DOLocalMoveX(0, shipMoveTime).OnComplete(() =>
+        shipImg.transform.localPosition = new Vector3(2000, pos.y, pos.z);
+        shipImg.transform.DOLocalMoveX(0, 2).OnComplete(() =>
         {
             if (OnShipMoveComplete != null)
                 OnShipMoveComplete();
@@ -137,7 +126,7 @@ public class Ship : MonoBehaviour
         GameObject obj = Instantiate(duck.gameObject) as GameObject;
         obj.SetActive(true);
         obj.transform.parent = gameObject.transform;
-        obj.transform.localPosition = new Vector3(duckStartX, duckY, 0);
+        obj.transform.localPosition = new Vector3(2210, -400, 0);
         obj.transform.localScale = new Vector3(1, 1, 1);
 
         Duck tempDuck = obj.GetComponent<Duck>();
@@ -163,7 +152,7 @@ public class Ship : MonoBehaviour
         for (int i = 0; i < duckList.Count; i++)
         {
             if (duckList[i] != null)
-                duckList[i].StartMove(duckFirstX + i * duckSpace, 2);
+                duckList[i].StartMove(-500 + i * 250, 2);
             yield return new WaitForSeconds(0.3f);
         }
     }
@@ -218,7 +207,7 @@ public class Ship : MonoBehaviour
     {
         // The last duck's "stand" animation plays before the ship sails off.
         yield return new WaitForSeconds(1);
-        shipImg.transform.DOLocalMoveX(shipOutX, shipMoveTime).OnComplete(() =>
+        shipImg.transform.DOLocalMoveX(-2200, 2).OnComplete(() =>
         {
             if (OnComplete != null)
                 OnComplete(gameObject);

@@ -73,19 +73,12 @@ public class ShopPanel : MonoBehaviour
         {
             basket[i] = null;
         }
-        int[] prices = priceList[Mathf.Clamp(lv, 1, priceList.Length) - 1];
+        int[] prices = priceList[lv - 1];
         for (int i = 0; i < toolList.Count; i++)
         {
             toolList[i].ResetInfo();
-            if (i < prices.Length)
-            {
-                Sprite sprite = toolSpriteList[((lv - 1) * toolList.Count + i) % toolSpriteList.Count];
-                toolList[i].SetInfo(sprite, GetNumSprites(prices[i]), prices[i]);
-            }
-            else
-            {
-                toolList[i].gameObject.SetActive(false);
-            }
+            Sprite sprite = toolSpriteList[((lv - 1) * toolList.Count + i) % toolSpriteList.Count];
+            toolList[i].SetInfo(sprite, GetNumSprites(prices[i]), prices[i]);
         }
     }
 
@@ -100,19 +93,12 @@ public class ShopPanel : MonoBehaviour
         int index = System.Array.IndexOf(basket, tool);
         if (!isAdd)
         {
-            if (index >= 0)
-            {
-                basket[index] = null;
-            }
+            basket[index] = null;
             tool.Place(false);
             tool.ResetPos();
             return;
         }
         int free = System.Array.IndexOf(basket, null);
-        if (index >= 0 || free < 0)
-        {
-            return;
-        }
         if (curLv > 3 && GetTotalPrice() + tool.priceNum > maxPrice)
         {
             SoundManager.instance.PlayOperateSound("error");

@@ -2,21 +2,8 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// The game's sound and voice-prompt manager, made on first use and kept across scene loads. It has
-/// three sources: looping background music, the voice prompt (scene sound) and short operation
-/// effects played over the voice. Clips are loaded with Resources.Load by the name the caller
-/// gives; a name or clip that gives null plays nothing.
-///
-/// A voice prompt's callback runs once its clip has finished. A new prompt (PlaySceneSound,
-/// PlaySceneAudioClip or PlayParamsSound) replaces the pending one: its callback, the clips still
-/// queued and its replay. A prompt played with replay true is said again each time the voice has
-/// been silent for 15 seconds with no ResetTime call; StopRePlay ends that, StopAllSound ends
-/// everything.
-///
-/// Time: the waits use unscaled time (Time.unscaledDeltaTime). Sound plays on in real time whatever
-/// Time.timeScale is (AudioSource.isPlaying follows the clip's real length), so a callback runs
-/// when its clip is really over even while the balloon game is paused with timeScale 0, and the
-/// idle wait is the child's real idle time.
+/// Sound and voice prompts, kept across scene loads: looping music, the voice prompt (its callback
+/// runs when it ends; with replay it is said again after 15 idle seconds) and short effects.
 /// </summary>
 public class SoundManager : MonoBehaviour
 {
@@ -37,9 +24,6 @@ public class SoundManager : MonoBehaviour
         }
     }
 
-    /// <summary>Seconds of silence and no operation before a replayed prompt is said again.</summary>
-    public float replayTime = 15;
-
     private AudioSource bgSource;
     private AudioSource sceneSource;
     private AudioSource operateSource;
@@ -55,15 +39,6 @@ public class SoundManager : MonoBehaviour
 
     void Awake()
     {
-        CreateSources();
-    }
-
-    private void CreateSources()
-    {
-        if (bgSource != null)
-        {
-            return;
-        }
         bgSource = gameObject.AddComponent<AudioSource>();
         bgSource.loop = true;
         sceneSource = gameObject.AddComponent<AudioSource>();
@@ -97,7 +72,7 @@ public class SoundManager : MonoBehaviour
         if (replayClip != null)
         {
             idleTime += deltaTime;
-            if (idleTime >= replayTime)
+            if (idleTime >= 15)
             {
                 idleTime = 0;
                 PlayVoice(replayClip);
@@ -117,7 +92,6 @@ public class SoundManager : MonoBehaviour
     /// </summary>
     public void PlayBGAudioClip(AudioClip clip)
     {
-        CreateSources();
         if (clip == null)
         {
             bgSource.Stop();
@@ -131,7 +105,6 @@ public class SoundManager : MonoBehaviour
 
     public void StopBGSound()
     {
-        CreateSources();
         bgSource.Stop();
     }
 
@@ -190,7 +163,6 @@ public class SoundManager : MonoBehaviour
     /// </summary>
     private void StartPrompt(List<AudioClip> clips, Level.AudioCallBack callback, AudioClip replay)
     {
-        CreateSources();
         sceneQueue.Clear();
         for (int i = 1; i < clips.Count; i++)
         {
@@ -236,7 +208,6 @@ public class SoundManager : MonoBehaviour
     /// <summary>A short effect on its own source, over the voice and the music.</summary>
     public void PlayOperateSound(string name)
     {
-        CreateSources();
         AudioClip clip = LoadClip(name);
         if (clip == null)
         {
@@ -248,7 +219,6 @@ public class SoundManager : MonoBehaviour
     /// <summary>Stops every source and drops the pending prompt, its callback and the replay.</summary>
     public void StopAllSound()
     {
-        CreateSources();
         bgSource.Stop();
         sceneSource.Stop();
         operateSource.Stop();
@@ -265,11 +235,6 @@ public class SoundManager : MonoBehaviour
         {
             return null;
         }
-        AudioClip clip = Resources.Load<AudioClip>(name);
-        if (clip == null)
-        {
-            Debug.LogWarning("SoundManager: no sound " + name);
-        }
-        return clip;
+        return Resources.Load<AudioClip>(name);
     }
 }

@@ -25,11 +25,6 @@ public class SpriteAnimation : MonoBehaviour
         gameObject.SetActive(true);
         playTime = 0;
         frame = 0;
-        if (sprites == null || sprites.Count == 0)
-        {
-            Stop();
-            return;
-        }
         isPlaying = true;
         ShowFrame(0);
     }
@@ -41,7 +36,7 @@ public class SpriteAnimation : MonoBehaviour
             return;
         }
         playTime += Time.deltaTime;
-        int curFrame = frameTime > 0 ? (int)(playTime / frameTime) : sprites.Count;
+        int curFrame = (int)(playTime / frameTime);
         if (curFrame >= sprites.Count)
         {
             Stop();
@@ -55,10 +50,7 @@ public class SpriteAnimation : MonoBehaviour
     void ShowFrame(int index)
     {
         frame = index;
-        if (image != null)
-        {
-            image.sprite = sprites[index];
-        }
+        image.sprite = sprites[index];
     }
 
     void Stop()

@@ -99,12 +99,9 @@ public class Vehicle : MonoBehaviour
             ResetDrop(drop);
             // Nothing can be dropped in a click round.
             drop.isIn = true;
-            if (i < list.Count)
-            {
-                drop.num = list[i];
-                drop.image.sprite = numSpriteList[list[i]];
-                drop.image.gameObject.SetActive(true);
-            }
+            drop.num = list[i];
+            drop.image.sprite = numSpriteList[list[i]];
+            drop.image.gameObject.SetActive(true);
         }
     }
 
@@ -134,39 +131,27 @@ public class Vehicle : MonoBehaviour
             NumDrop drop = numDropList[i];
             ResetDrop(drop);
             drop.isIn = true;
-            if (i < list.Count)
+            drop.num = list[i].num;
+            drop.image.sprite = numSpriteList[list[i].num];
+            if (list[i].supply)
             {
-                drop.num = list[i].num;
-                drop.image.sprite = numSpriteList[list[i].num];
-                if (list[i].supply)
-                {
-                    drop.isIn = false;
-                    supplyNum++;
-                }
-                else
-                {
-                    drop.image.gameObject.SetActive(true);
-                }
+                drop.isIn = false;
+                supplyNum++;
+            }
+            else
+            {
+                drop.image.gameObject.SetActive(true);
             }
         }
 
         for (int i = 0; i < numDragList.Count; i++)
         {
             NumDrag numDrag = numDragList[i];
-            if (i < list.Count)
-            {
-                numDrag.num = list[i].num;
-                numDrag.sprite = numSpriteList[list[i].num];
-                Image img = numDrag.GetComponent<Image>();
-                if (img != null)
-                    img.sprite = numDrag.sprite;
-                numDrag.OnOperation = OnDragOperation;
-                numDrag.MoveAnim();
-            }
-            else
-            {
-                numDrag.gameObject.SetActive(false);
-            }
+            numDrag.num = list[i].num;
+            numDrag.sprite = numSpriteList[list[i].num];
+            numDrag.GetComponent<Image>().sprite = numDrag.sprite;
+            numDrag.OnOperation = OnDragOperation;
+            numDrag.MoveAnim();
         }
     }
 
@@ -185,7 +170,7 @@ public class Vehicle : MonoBehaviour
         if (!isClick || !moveComplete)
             return;
 
-        if (index < clickList.Count && clickList[index] == needNum)
+        if (clickList[index] == needNum)
         {
             SoundManager.instance.PlaySceneSound(needNum.ToString(), null, false);
             numDropList[index].NumScale();

@@ -41,7 +41,7 @@ namespace Host
                 case "shareUnlock":
                     JsonElement data;
                     if (root.TryGetProperty("data", out data) && data.ValueKind == JsonValueKind.Object && data.TryGetProperty("scenceId", out JsonElement id))
-                        lastLevel = id.ValueKind == JsonValueKind.Number ? id.GetInt32() : int.Parse(id.GetString());
+                        lastLevel = id.GetInt32();
                     if (unlocked.Contains(lastLevel)) answer = "{\"type\":\"getLevelStatus\",\"result\":0}";
                     else answer = "{\"type\":\"getLevelStatus\",\"result\":1,\"price\":" + Price + ",\"payNum\":" + (++lockedAsks) + "}";
                     break;

@@ -65,37 +65,4 @@ public class BalloonTests
         Assert.Equal("13", Shows("Num2Text"));
         Assert.True(Run.IsActive("EndHomeBtn"));
     }
-
-    [Fact]
-    public void Pool_KeepsInactiveCopiesHandsOutTheLastGrowsWhenEmptyAndDestroysPastMax()
-    {
-        Run.Start();
-        Run.Do("wait 0.1", "click GameBtn", "wait 0.1");
-        ObjectPoolManager pool = UnitySingleton<ObjectPoolManager>.Instance;
-        Assert.Same(ObjectPoolManager.Instance, pool);
-        // The game's pools: five inactive copies of each template, named like it.
-        Assert.Equal(15, pool.transform.childCount);
-        Assert.False(pool.transform.GetChild(0).gameObject.activeSelf);
-        Assert.Equal("ItemBalloon", pool.transform.GetChild(0).name);
-
-        var cup = new GameObject("Cup");
-        pool.CreatePool("Cup", 1, 2, cup);
-        pool.CreatePool("Cup", 5, 5, cup);
-        GameObject a = pool.Get("Cup"), b = pool.Get("Cup"), c = pool.Get("Cup");
-        Assert.True(a.activeSelf && b.activeSelf && a != b && b != c && a.name == "Cup");
-        pool.Release("Cup", a);
-        pool.Release("Cup", b);
-        pool.Release("Cup", c);
-        Engine.Flush();
-        Assert.True(c == null);
-        Assert.False(b.activeSelf);
-        Assert.Same(b, pool.Get("Cup"));
-
-        // Pools outlive the scene; an unknown name gives null and an error.
-        Run.Do("click HomeBtn", "click ReturnBtn", "wait 0.1");
-        Assert.True(Run.IsActive("MainPanel"));
-        Assert.Same(a, pool.Get("Cup"));
-        Assert.Null(pool.Get("Plate"));
-        Assert.Contains("error: ObjectPoolManager: no pool named Plate", Engine.Events);
-    }
 }

@@ -41,19 +41,6 @@ public class FinishTests
     }
 
     [Fact]
-    public void F1_AfterLevel12OnlyReturnShowsAndItGoesToTheMenu()
-    {
-        Run.Enter(12);
-        Run.Wait(2);
-        Run.Get<Level12>("Level12").ReturnMainLevel();
-        Run.Wait(10);
-        Assert.False(Run.IsActive("NextLevelBtn"));
-        string output = Run.Do("click ReturnMainBtn", "wait 0.2");
-        Assert.Equal("MainLevel", SceneManager.GetActiveScene().name);
-        Assert.DoesNotContain("getLevelStatus", output);
-    }
-
-    [Fact]
     public void F2_ReturnButtonGoesToTheMenuEvenAfterNextLevelEnteredALevel()
     {
         Run.Enter(1);

@@ -55,6 +55,8 @@ public class Level12Tests
         Assert.Contains("level12/下午6点了，老狼，生日快乐", Run.Do("wait 20"));
         Assert.True(Run.IsActive("FinishPanel(Clone)") && Run.IsActive("ReturnMainBtn"));
         Assert.False(Run.IsActive("NextLevelBtn"));
+        Assert.DoesNotContain("getLevelStatus", Run.Do("click ReturnMainBtn", "wait 0.2"));
+        Assert.Equal("MainLevel", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
     }
 
     [Fact]

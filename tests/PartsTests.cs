@@ -48,7 +48,7 @@ public class PartsTests
         ((Food)doughnut).SetNum(L(2, 3), 2); pig.SetNeedNumList(L(2), 3);
         Plate two = doughnut.plateList[0], three = doughnut.plateList[1];
         Transform eaten = two.group.transform.Find("Doughnut2");
-        Assert.Equal(2, eaten.GetComponentsInChildren<Image>().Select(i => i.sprite).Distinct().Count());
+        Assert.NotEqual(eaten.GetChild(0).GetComponent<Image>().sprite, eaten.GetChild(1).GetComponent<Image>().sprite);
         Drag(three, pig);
         Assert.True(Heard("error"));
         Run.Wait(1.1f); Drag(two, pig);

@@ -4,7 +4,7 @@ using UnityEngine.Events;
 
 namespace DG.Tweening
 {
-    public enum DOTweenAnimationType { None, LocalMove }
+    public enum DOTweenAnimationType { LocalMove }
 
     /// <summary>
     /// Makes its tween on Start when autoPlay (else on the first DOPlay/DORestart), capturing the
@@ -12,7 +12,7 @@ namespace DG.Tweening
     /// </summary>
     public class DOTweenAnimation : MonoBehaviour
     {
-        public DOTweenAnimationType animationType = DOTweenAnimationType.None;
+        public DOTweenAnimationType animationType;
         public Vector3 endValueV3;
         public float duration = 1f;
         public bool autoPlay = true;
@@ -34,32 +34,16 @@ namespace DG.Tweening
             else tween.Play();
         }
 
-        /// <summary>Plays again from the start value captured when the tween was first made, or,
-        /// fromHere, from the current value.</summary>
+        /// <summary>Plays again from the start value captured when the tween was first made.</summary>
         public void DORestart(bool fromHere = false)
         {
             if (tween == null) { CreateTween(); return; }
-            if (fromHere)
-            {
-                tween.Kill();
-                CreateTween();
-                return;
-            }
             tween.Restart();
         }
 
         private void CreateTween()
         {
-            switch (animationType)
-            {
-                case DOTweenAnimationType.LocalMove:
-                    tween = transform.DOLocalMove(endValueV3, duration);
-                    break;
-                default:
-                    // None: nothing moves; the tween only waits out its duration.
-                    tween = new Tweener(transform, duration, (System.Action<float>)null);
-                    break;
-            }
+            tween = transform.DOLocalMove(endValueV3, duration);
             tween.OnComplete(() => onComplete.Invoke());
         }
     }

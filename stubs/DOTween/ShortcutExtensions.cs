@@ -181,7 +181,7 @@ namespace DG.Tweening
             return new Tweener(target, duration, () =>
             {
                 var points = new List<Vector3> { target.localPosition };
-                if (path != null) points.AddRange(path);
+                points.AddRange(path);
                 var curve = new PathCurve(points);
                 return t => target.localPosition = curve.At(t);
             });
@@ -223,25 +223,10 @@ namespace DG.Tweening
 
             internal Vector3 At(float t)
             {
-                if (p.Count == 1) return p[0];
-                if (t <= 0f) return p[0];
-                if (t >= 1f) return p[p.Count - 1];
-                int seg;
-                float u;
-                if (total <= 0f)
-                {
-                    float f = t * (p.Count - 1);
-                    seg = Math.Min((int)f, p.Count - 2);
-                    u = f - seg;
-                }
-                else
-                {
-                    float d = t * total;
-                    seg = 0;
-                    while (seg < p.Count - 2 && cumulative[seg + 1] < d) seg++;
-                    float len = cumulative[seg + 1] - cumulative[seg];
-                    u = len <= 0f ? 1f : (d - cumulative[seg]) / len;
-                }
+                float d = t * total;
+                int seg = 0;
+                while (seg < p.Count - 2 && cumulative[seg + 1] < d) seg++;
+                float u = (d - cumulative[seg]) / (cumulative[seg + 1] - cumulative[seg]);
                 Vector3 a = p[seg], b = p[seg + 1];
                 return new Vector3(a.x + (b.x - a.x) * u, a.y + (b.y - a.y) * u, a.z + (b.z - a.z) * u);
             }

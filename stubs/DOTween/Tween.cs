@@ -38,11 +38,6 @@ namespace DG.Tweening
         public void Kill(bool complete = false)
         {
             if (killed) return;
-            if (complete)
-            {
-                Finish();
-                return;
-            }
             killed = true;
             TweenManager.Remove(this);
         }
@@ -101,10 +96,9 @@ namespace DG.Tweening
                     return;
                 }
                 elapsed -= duration;
-                if (elapsed < 0 || duration <= 0) elapsed = 0;
-                if (duration <= 0) break;
+                if (elapsed < 0) elapsed = 0;
             }
-            ApplyAt(duration <= 0 ? 0f : (float)(elapsed / duration));
+            ApplyAt((float)(elapsed / duration));
         }
     }
 

@@ -72,11 +72,9 @@ namespace Spine
             foreach (int i in indices)
             {
                 TrackEntry entry = GetCurrent(i);
-                if (entry == null) continue;
                 float duration = entry.Animation.Duration;
                 float before = entry.TrackTime;
                 entry.TrackTime += delta;
-                if (duration <= 0f) continue;
                 const float eps = 1e-4f;
                 if (entry.Loop)
                 {

@@ -77,7 +77,6 @@ namespace UnityEngine
         public static float Sqrt(float f) { return (float)Math.Sqrt(f); }
         public static float Min(float a, float b) { return Math.Min(a, b); }
         public static float Clamp(float v, float min, float max) { return v < min ? min : v > max ? max : v; }
-        public static int Clamp(int v, int min, int max) { return v < min ? min : v > max ? max : v; }
         public static int RoundToInt(float f) { return (int)Math.Round(f); }
     }
 
@@ -85,8 +84,8 @@ namespace UnityEngine
     {
         static System.Random rng = new System.Random();
         public static void InitState(int seed) { rng = new System.Random(seed); }
-        /// <summary>The max is excluded, as in Unity's integer Range.</summary>
-        public static int Range(int min, int max) { return max <= min ? min : rng.Next(min, max); }
+        /// <summary>The max is excluded, as in Unity's integer Range, also when it is below min.</summary>
+        public static int Range(int min, int max) { return max == min ? min : max > min ? rng.Next(min, max) : rng.Next(max + 1, min + 1); }
         public static float Range(float min, float max) { return min + (float)rng.NextDouble() * (max - min); }
     }
 }

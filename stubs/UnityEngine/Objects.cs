@@ -93,13 +93,6 @@ namespace UnityEngine
             foreach (Component c in components) if (c is T t) list.Add(t);
             return list.ToArray();
         }
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false)
-        {
-            var list = new List<T>();
-            foreach (GameObject g in Engine.Tree(this))
-                if (includeInactive || g.activeInHierarchy) list.AddRange(g.GetComponents<T>());
-            return list.ToArray();
-        }
 
         /// <summary>The first active object of that name, in the order objects were made.</summary>
         public static GameObject Find(string name)
@@ -131,23 +124,12 @@ namespace UnityEngine
         public Transform transform { get { return go == null ? null : go.transform; } }
         public override string name { get { return go == null ? base.name : go.name; } set { if (go == null) base.name = value; else go.name = value; } }
         public T GetComponent<T>() { return go.GetComponent<T>(); }
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return go.GetComponentsInChildren<T>(includeInactive); }
     }
 
     public class Behaviour : Component
     {
         [SerializeField] bool m_Enabled = true;
-        public bool enabled
-        {
-            get { return m_Enabled; }
-            set
-            {
-                if (m_Enabled == value) return;
-                m_Enabled = value;
-                if (go != null && go.activeInHierarchy && this is MonoBehaviour mb && mb.awoken)
-                    Engine.Call(mb, value ? "OnEnable" : "OnDisable");
-            }
-        }
+        public bool enabled { get { return m_Enabled; } }
         public bool isActiveAndEnabled { get { return m_Enabled && go != null && go.activeInHierarchy; } }
     }
 

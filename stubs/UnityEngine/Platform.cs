@@ -85,8 +85,7 @@ namespace UnityEngine
 
     public static class Caching
     {
-        internal static readonly HashSet<string> cached = new HashSet<string>();
-        public static bool ClearCache() { cached.Clear(); return true; }
+        public static bool ClearCache() { return true; }
     }
 
     /// <summary>Reads the local file a URL names; done on the frame after it is made.</summary>
@@ -128,7 +127,7 @@ namespace UnityEngine
                 if (Time.frameCount <= frame) return false;
                 if (bytes == null && error == null)
                 {
-                    if (File.Exists(path)) { bytes = File.ReadAllBytes(path); Caching.cached.Add(url); }
+                    if (File.Exists(path)) { bytes = File.ReadAllBytes(path); }
                     else error = "Cannot load file " + url;
                 }
                 return true;
