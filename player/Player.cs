@@ -18,7 +18,7 @@ public static class Player
     public const float Frame = 1f / 30;
 
     /// <summary>A fresh run: engine and game state cleared, Android platform, prefs in dataFolder, MainLevel open.</summary>
-    public static string Start(string dataFolder, int seed)
+    public static void Start(string dataFolder, int seed)
     {
         Engine.Reset();
         Host.HostApp.Reset();
@@ -30,7 +30,6 @@ public static class Player
         Scenes.Register();
         SceneManager.LoadScene("MainLevel");
         Engine.Flush();
-        return "";
     }
 
     /// <summary>Runs one command line and returns what it printed: its result and the events it caused.</summary>

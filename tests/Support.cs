@@ -10,10 +10,10 @@ using Xunit;
 
 public static class Run
 {
-    public static string Start(int seed = 1, string data = null)
+    public static void Start(int seed = 1, string data = null)
     {
         data = data ?? Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
-        return Player.Start(data, seed);
+        Player.Start(data, seed);
     }
 
     /// <summary>A fresh run in which the host has unlocked level n (a test's own call), entered from the menu.</summary>

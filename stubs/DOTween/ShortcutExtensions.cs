@@ -195,8 +195,7 @@ namespace DG.Tweening
                 Vector2 start = target.sizeDelta;
                 return t =>
                     target.sizeDelta = new Vector2(Snap(Lerp(start.x, endValue.x, t), snapping), Snap(Lerp(start.y, endValue.y, t), snapping));
-                });
-            }
+            });
         }
 
         /// <summary>A polyline through points, walked by length.</summary>
@@ -232,3 +231,4 @@ namespace DG.Tweening
             }
         }
     }
+}

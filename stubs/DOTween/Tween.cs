@@ -49,7 +49,8 @@ namespace DG.Tweening
             ApplyAt(1f);
             killed = true;
             TweenManager.Remove(this);
-            TweenManager.Invoke(onComplete);
+            // Like the engine's Update calls, an exception here propagates out of Engine.Step.
+            if (onComplete != null) onComplete();
         }
 
         public void Pause() { playing = false; }
@@ -71,7 +72,7 @@ namespace DG.Tweening
         internal void ApplyAt(float raw)
         {
             if (setup != null) { apply = setup(); setup = null; }
-            if (apply != null) apply(EaseCurve.Evaluate(ease, raw));
+            apply(EaseCurve.Evaluate(ease, raw));
         }
 
         internal bool TargetGone()
@@ -104,18 +105,13 @@ namespace DG.Tweening
 
     public class Tweener : Tween
     {
-        internal Tweener(UnityEngine.Object target, float duration, Action<float> apply)
+        internal Tweener(UnityEngine.Object target, float duration, Func<Action<float>> setup)
         {
             this.target = target;
             this.duration = duration;
-            this.apply = apply;
+            this.setup = setup;
             startFrame = Time.frameCount;
             TweenManager.Add(this);
-        }
-
-        internal Tweener(UnityEngine.Object target, float duration, Func<Action<float>> setup) : this(target, duration, (Action<float>)null)
-        {
-            this.setup = setup;
         }
     }
 
@@ -174,19 +170,11 @@ namespace DG.Tweening
 
         internal static void Remove(Tween t) { tweens.Remove(t); }
 
-        internal static List<Tween> Snapshot() { return new List<Tween>(tweens); }
-
-        internal static void Invoke(TweenCallback callback)
-        {
-            // Like the engine's Update calls, an exception here propagates out of Engine.Step.
-            if (callback != null) callback();
-        }
-
         static void Tick()
         {
             float dt = Time.deltaTime;
             int frame = Time.frameCount;
-            foreach (var t in Snapshot())
+            foreach (var t in tweens.ToArray())
             {
                 if (t.killed) { tweens.Remove(t); continue; }
                 if (t.TargetGone()) { t.killed = true; tweens.Remove(t); }

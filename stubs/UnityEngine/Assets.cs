@@ -45,18 +45,17 @@ namespace UnityEngine
         float startedAt;
         bool playing;
 
-        public bool isPlaying { get { return playing && clip != null && (loop || Time.unscaledTime - startedAt < clip.length); } }
+        public bool isPlaying { get { return playing && (loop || Time.unscaledTime - startedAt < clip.length); } }
 
         public void Play()
         {
-            if (clip == null) return;
             playing = true;
             startedAt = Time.unscaledTime;
             Engine.Report("sound " + clip.name + (loop ? " (loop)" : ""));
         }
         public void PlayOneShot(AudioClip oneShot)
         {
-            if (oneShot != null) Engine.Report("sound " + oneShot.name);
+            Engine.Report("sound " + oneShot.name);
         }
         public void Stop() { playing = false; }
     }

@@ -100,7 +100,7 @@ namespace UnityEngine.EventSystems
             data = null;
             Execute<IPointerUpHandler>(Handler<IPointerUpHandler>(pressed), h => h.OnPointerUp(d));
             if (!d.dragging) Execute<IPointerClickHandler>(Handler<IPointerClickHandler>(pressed), h => h.OnPointerClick(d));
-            if (d.dragging)
+            else
             {
                 if (dropTarget == null) dropTarget = HitTest(d.position, g => g != d.pointerDrag && Handler<IDropHandler>(g) != null);
                 Execute<IDropHandler>(Handler<IDropHandler>(dropTarget), h => h.OnDrop(d));

@@ -88,12 +88,11 @@ namespace UnityEngine
         public static bool ClearCache() { return true; }
     }
 
-    /// <summary>Reads the local file a URL names; done on the frame after it is made.</summary>
+    /// <summary>Finds the local file a URL names; done on the frame after it is made.</summary>
     public class WWW : CustomYieldInstruction, IDisposable
     {
         readonly int frame;
         readonly string path;
-        byte[] bytes;
         public string url { get; private set; }
         public string error { get; private set; }
 
@@ -125,17 +124,13 @@ namespace UnityEngine
             get
             {
                 if (Time.frameCount <= frame) return false;
-                if (bytes == null && error == null)
-                {
-                    if (File.Exists(path)) { bytes = File.ReadAllBytes(path); }
-                    else error = "Cannot load file " + url;
-                }
+                if (!File.Exists(path)) error = "Cannot load file " + url;
                 return true;
             }
         }
         public override bool keepWaiting { get { return !isDone; } }
         public AssetBundle assetBundle { get { return isDone && error == null ? new AssetBundle { name = Path.GetFileName(path) } : null; } }
-        public void Dispose() { bytes = null; }
+        public void Dispose() { }
     }
 
     /// <summary>The pointer the player drives: a release is seen during the frame after it happens.</summary>
