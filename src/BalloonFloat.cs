@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Bobs the object 15 units up and back down in a loop; Stop kills that loop.
+/// Bobs the object 15 units up and back down in a loop; Stop puts it back at rest and kills that loop.
 /// </summary>
 public class BalloonFloat : MonoBehaviour
 {
@@ -38,6 +38,7 @@ public class BalloonFloat : MonoBehaviour
         if (tw != null)
         {
             Debug.Log("kill");
+            tw.Rewind();
             tw.Kill();
         }
     }
@@ -46,8 +47,8 @@ public class BalloonFloat : MonoBehaviour
     {
         yield return new WaitForSeconds(time);
 
-        // The path is built from the position at the moment of starting, so calling it mid-bob
-        // shifts the resting point.
+        // The path is built from the position at the moment of starting (the rest point, as Stop
+        // rewinds the bob).
         float x = this.gameObject.transform.localPosition.x;
         float y = this.gameObject.transform.localPosition.y;
         Vector3[] vector3 = new Vector3[2];

@@ -119,9 +119,6 @@ public class DollMachinePanel : MonoBehaviour
             if (colorGradual.Value.Count == 3)
             {
                 selectColorKey.Add(colorGradual.Key);
-                // Picks a fresh random colour excluding the fully used keys; a later partial entry
-                // overrides it.
-                color = GetNum(selectColorKey, 1, 6);
             }
             else
             {
@@ -129,6 +126,9 @@ public class DollMachinePanel : MonoBehaviour
                 selectColorList = colorGradual.Value;
             }
         }
+        // With no partly used entry, a random colour excluding the fully used keys.
+        if (color == 0)
+            color = GetNum(selectColorKey, 1, 6);
         SetItemColor(color, selectColorList);
     }
 
@@ -251,13 +251,6 @@ public class DollMachinePanel : MonoBehaviour
            {
                getItem.transform.Find("Image").GetComponent<Image>().sprite = getObj.transform.Find("Image").GetComponent<Image>().sprite;
                getItem.gameObject.SetActive(true);
-           }
-           else
-           {
-               // Flags are reset on a miss here and again after the retract; both end in the same
-               // state.
-               isDetermine = true;
-               isMove = true;
            }
            rod.DOSizeDelta(new Vector2(39f, 155f), 1).OnComplete(() =>
            {

@@ -102,9 +102,13 @@ public class Duck : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDragHand
     public void OnBeginDrag(PointerEventData eventData)
     {
         IsOperation();
-        // Dragging only starts once the entry has finished and isDrag is set.
+        // Dragging only starts once the entry has finished and isDrag is set; else the drag is
+        // dropped, so no slot takes the duck.
         if (isDrag == false || !moveComplete)
+        {
+            eventData.pointerDrag = null;
             return;
+        }
 
         if (this.OnShowSelect != null)
             OnShowSelect(true);
@@ -127,7 +131,10 @@ public class Duck : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDragHand
 
         if (this.OnShowSelect != null)
             OnShowSelect(false);
-        // When the drag ends without a slot destroying the duck, it drops to y -400, then slides
+        // A slot that took the duck marked the drop used.
+        if (eventData.used)
+            return;
+        // When the drag ends without a slot taking the duck, it drops to y -400, then slides
         // back to its resting X.
         this.transform.DOLocalMoveY(-400, 1).OnComplete(() =>
         {
@@ -135,7 +142,7 @@ public class Duck : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDragHand
             skeletonGraphic.AnimationState.SetAnimation(1, "stand0" + act, true);
             this.transform.DOLocalMoveX(pos.x, 1f);
         });
-        // Played on every drag end that reaches here.
+        // Played on every drag end that no slot took.
         SoundManager.instance.PlayOperateSound("error");
     }
 

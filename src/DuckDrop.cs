@@ -78,6 +78,7 @@ public class DuckDrop : MonoBehaviour, IDropHandler, IPointerEnterHandler, IPoin
             this.isIn = true;
             //隐藏被拖动的鸭子
             UnityEngine.Object.DestroyObject(data.pointerDrag);
+            data.Use();
             this.defaultImg.SetActive(false);
             this.duckImg.SetActive(true);
             //#放置后展示惊讶动画
@@ -106,6 +107,7 @@ public class DuckDrop : MonoBehaviour, IDropHandler, IPointerEnterHandler, IPoin
                 this.circular.SetActive(false);
                 //隐藏被拖动的鸭子
                 UnityEngine.Object.DestroyObject(data.pointerDrag);
+                data.Use();
                 this.defaultImg.SetActive(false);
                 this.balloonImg.SetActive(true);
                 this.duckImg.SetActive(true);

@@ -130,6 +130,7 @@ public class StickerPanel : MonoBehaviour
         {
             dropList[i].isIn = false;
             dropList[i].image.gameObject.SetActive(false);
+            dropList[i].skeletonGraphic.gameObject.SetActive(false);
         }
         placeNum = 0;
         // spriteList must not be longer than drapList. If it is shorter, the extra stickers keep

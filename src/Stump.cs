@@ -57,6 +57,8 @@ public class Stump : MonoBehaviour
             return;
         }
         tweener.Kill();
+        // A tapped stump no longer sinks by itself (MoveTopAnim's isDown wait).
+        StopAllCoroutines();
         Vector3 pos = gameObject.transform.localPosition;
         // The tapped stump jumps straight to the hidden depth of -300, with no tween.
         gameObject.transform.localPosition = new Vector3(pos.x,-300,0);

@@ -93,11 +93,16 @@ public class Level1Tests
         Assert.Contains("sound error", wrong);
         Assert.Equal("Duck(Clone) @-500,-400 sprite=duck [button]", Run.Shown("Duck(Clone)"));
         Assert.False(Fills("drag Duck(Clone)#2 Seat3")); // past the round's two seats: closed
-        Assert.True(Fills("drag Duck(Clone)#2 Seat2"));
+        string right = Run.Do("drag Duck(Clone)#2 Seat2");
+        Assert.True(right.Contains("sound eliminate") && !right.Contains("error"));
         Assert.True(ship.duckDropList[1].balloonImg.activeSelf);
         Assert.True(Fills("drag Duck(Clone) Seat1"));
         Run.Wait(3.1f);
         Assert.Equal(new[] { ship.gameObject }, completed);
+        // A duck still swimming in cannot be dragged, so its seat stays empty.
+        ship.SetInfo(0, new List<int>(), true);
+        Run.Wait(2.5f);
+        Assert.False(Fills("drag Duck(Clone) Seat1"));
     }
 
     [Fact]

@@ -127,6 +127,9 @@ public class PartsTests
             Run.Wait(1);
         }
         Assert.True(got.Single().Item1 == 2 && got[0].Item2 >= 2);
+        // A fully used colour listed after a partly used one leaves the partly used one wanted.
+        m.SetInfo(new Dictionary<int, List<int>> { { 2, L(0, 1) }, { 1, L(0, 1, 2) } }); m.SetLight();
+        Assert.True(Heard("level7/我想要一个绿色的贴纸"));
     }
 
     [Fact]
@@ -162,6 +165,14 @@ public class PartsTests
             if (i == 0) Drag(p.drapList[1], place);
         }
         Assert.Equal(1, done);
+        p.SetStickerInfo(Kit.Sprites("sticker", 1, 3));
+        Assert.DoesNotContain(p.dropList, d => On(d.skeletonGraphic));
+        // A cover shown at twice its texture's size and turned 90 degrees: the brush lands under the pointer.
+        Erasure cover = p.erasure;
+        cover.gameObject.SetActive(true); ((RectTransform)cover.transform).sizeDelta = new Vector2(200, 200);
+        cover.transform.localEulerAngles = new Vector3(0, 0, 90); cover.Reset();
+        EventSystem.Press(cover.transform.position + new Vector3(60, 0)); Engine.Step();
+        Assert.Equal(0, cover._texture2d.GetPixels()[20 * 100 + 50].a);
     }
 
     [Fact]
@@ -220,6 +231,10 @@ public class PartsTests
         Assert.Empty(picked);
         Run.Wait(0.6f); Tap(stump.button);
         Assert.True(picked.Single() == ("star", 2) && stump.transform.localPosition.y == -300);
+        // Tapped while it stands before sinking by itself: it does not sink again or ask for another.
+        stump.MoveTopAnim(true);
+        Run.Wait(1.5f); Tap(stump.button); Run.Wait(2.6f);
+        Assert.True(picked.Count == 2 && rand == 0);
         foreach (bool isRand in new[] { true, false })
         {
             stump.MoveTopAnim(false);

@@ -57,6 +57,15 @@ namespace DG.Tweening
 
         public void Play() { if (!killed) playing = true; }
 
+        /// <summary>Back to the start value, paused.</summary>
+        public void Rewind()
+        {
+            elapsed = 0;
+            completedLoops = 0;
+            playing = false;
+            ApplyAt(0f);
+        }
+
         // Back to the start value and playing from the beginning (used by DOTweenAnimation).
         internal void Restart()
         {

@@ -22,6 +22,8 @@ namespace UnityEngine.EventSystems
         public Vector2 delta;
         public GameObject pointerDrag;
         public bool dragging;
+        public bool used { get; private set; }
+        public void Use() { used = true; }
         public Camera pressEventCamera { get { return Camera.main; } }
         public bool IsPointerMoving() { return delta.x != 0 || delta.y != 0; }
     }
@@ -100,7 +102,7 @@ namespace UnityEngine.EventSystems
             data = null;
             Execute<IPointerUpHandler>(Handler<IPointerUpHandler>(pressed), h => h.OnPointerUp(d));
             if (!d.dragging) Execute<IPointerClickHandler>(Handler<IPointerClickHandler>(pressed), h => h.OnPointerClick(d));
-            else
+            else if (d.pointerDrag != null)
             {
                 if (dropTarget == null) dropTarget = HitTest(d.position, g => g != d.pointerDrag && Handler<IDropHandler>(g) != null);
                 Execute<IDropHandler>(Handler<IDropHandler>(dropTarget), h => h.OnDrop(d));
