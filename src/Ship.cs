@@ -64,7 +64,7 @@ public class Ship : MonoBehaviour
             }
             for (int i = 0; i < needNum; i++)
             {
-                Duck tempDuck = CreateDuck(i);
+                Duck tempDuck = CreateDuck();
                 tempDuck.SetNum(i);
                 tempDuck.ShowBalloon(true);
             }
@@ -87,7 +87,7 @@ public class Ship : MonoBehaviour
             }
             for (int i = 0; i < needNum; i++)
             {
-                Duck tempDuck = CreateDuck(i);
+                Duck tempDuck = CreateDuck();
                 tempDuck.ShowBalloon(false);
             }
             OpenNextSeat();
@@ -121,7 +121,7 @@ public class Ship : MonoBehaviour
         seat.OnDropComplete = OnDropComplete;
     }
 
-    private Duck CreateDuck(int index)
+    private Duck CreateDuck()
     {
         GameObject obj = Instantiate(duck.gameObject) as GameObject;
         obj.SetActive(true);

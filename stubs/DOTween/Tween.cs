@@ -69,12 +69,10 @@ namespace DG.Tweening
         // Back to the start value and playing from the beginning (used by DOTweenAnimation).
         internal void Restart()
         {
-            elapsed = 0;
-            completedLoops = 0;
+            Rewind();
             killed = false;
             playing = true;
             startFrame = Time.frameCount;
-            ApplyAt(0f);
             TweenManager.Add(this);
         }
 
