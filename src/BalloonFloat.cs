@@ -51,10 +51,10 @@ public class BalloonFloat : MonoBehaviour
         // rewinds the bob).
         float x = this.gameObject.transform.localPosition.x;
         float y = this.gameObject.transform.localPosition.y;
-        Vector3[] vector3 = new Vector3[2];
-        vector3[0] = new Vector3(x, y + 15, 0);
-        vector3[1] = new Vector3(x, y, 0);
+        Vector3[] path = new Vector3[2];
+        path[0] = new Vector3(x, y + 15, 0);
+        path[1] = new Vector3(x, y, 0);
         // SetLoops(-1) repeats the 2 s up-and-down path until Stop kills tw.
-        tw = this.gameObject.transform.DOLocalPath(vector3, 2, PathType.Linear, PathMode.Full3D, 10).SetLoops(-1);
+        tw = this.gameObject.transform.DOLocalPath(path, 2, PathType.Linear, PathMode.Full3D, 10).SetLoops(-1);
     }
 }

@@ -99,16 +99,16 @@ public class Erasure : MonoBehaviour
         // Turns the pointer's offset from the image centre into a position from its lower-left corner.
         int x = (int) (mousePoint.x + texSizeX / 2f);
         int y = (int) (mousePoint.y + texSizeY / 2f);
-        float num1 = x - texSizeX / 2;
-        float num2 = y - texSizeY / 2;
-        float num3 = Mathf.Atan2(num2, num1);
-        float num4 = Mathf.Sqrt(num1 * num1 + num2 * num2);
+        float offsetX = x - texSizeX / 2;
+        float offsetY = y - texSizeY / 2;
+        float angle = Mathf.Atan2(offsetY, offsetX);
+        float radius = Mathf.Sqrt(offsetX * offsetX + offsetY * offsetY);
         // Rotates the point by -degree around the image centre, undoing the image's z rotation.
         // For example, at degree 90 an offset of (10, 0) becomes (0, -10).
-        float num5 = num4 * (Mathf.Cos(num3) * Mathf.Cos(degree * Mathf.Deg2Rad * -1) - Mathf.Sin(num3) * Mathf.Sin(degree * Mathf.Deg2Rad * -1));
-        float num6 = num4 * (Mathf.Sin(num3) * Mathf.Cos(degree * Mathf.Deg2Rad * -1) + Mathf.Cos(num3) * Mathf.Sin(degree * Mathf.Deg2Rad * -1));
-        num5 = num5 + texSizeX / 2;
-        num6 = num6 + texSizeY / 2;
+        float rotatedX = radius * (Mathf.Cos(angle) * Mathf.Cos(degree * Mathf.Deg2Rad * -1) - Mathf.Sin(angle) * Mathf.Sin(degree * Mathf.Deg2Rad * -1));
+        float rotatedY = radius * (Mathf.Sin(angle) * Mathf.Cos(degree * Mathf.Deg2Rad * -1) + Mathf.Cos(angle) * Mathf.Sin(degree * Mathf.Deg2Rad * -1));
+        rotatedX = rotatedX + texSizeX / 2;
+        rotatedY = rotatedY + texSizeY / 2;
 
         for (int j = -brushSize; j <= brushSize; j++)
         {
@@ -122,7 +122,7 @@ public class Erasure : MonoBehaviour
                 {
                     // Dividing by the image-to-texture ratio turns image units into texel indices.
                     // With a 400-wide image over a 200-wide texture, 100 maps to 50.
-                    _texture2d.SetPixel((int)((i + num5) / proportionX), (int)((j + num6) / proportionY), new Color(0, 0, 0, 0));
+                    _texture2d.SetPixel((int)((i + rotatedX) / proportionX), (int)((j + rotatedY) / proportionY), new Color(0, 0, 0, 0));
                 }
             }
         }

@@ -120,9 +120,9 @@ public class FinishPanel : MonoBehaviour
             obj.transform.SetParent(transform);
             obj.transform.localPosition = beginPos[UnityEngine.Random.Range(0, beginPos.Count)];
             obj.transform.localScale = new Vector3(1, 1, 1);
-            Vector3 vector3 = endPos[UnityEngine.Random.Range(0, endPos.Count)];
+            Vector3 endPoint = endPos[UnityEngine.Random.Range(0, endPos.Count)];
 
-            obj.transform.DOLocalMove(vector3, 8).OnComplete(() =>
+            obj.transform.DOLocalMove(endPoint, 8).OnComplete(() =>
             {
             });
             SkeletonGraphic skeletonGraphic = obj.transform.Find("SkeletonGraphic").GetComponent<SkeletonGraphic>();

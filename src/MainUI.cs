@@ -481,7 +481,7 @@ public class MainUI : MonoBehaviour {
                     else
                     {
                         int amount = (int)levelData["price"];
-                        int roll = (int)levelData["payNum"];
+                        int payNum = (int)levelData["payNum"];
                         Debug.Log("不可以进入场景");
                         GameObject payGO = Instantiate(Resources.Load("PayPanel") as GameObject, Vector3.zero, transform.rotation, transform) as GameObject;
                         payGO.transform.localPosition = Vector3.zero;
@@ -500,7 +500,7 @@ public class MainUI : MonoBehaviour {
                                 childGO.SetActive(true);
                             }
                         }
-                        payGO.transform.GetChild(1).Find("Text").gameObject.GetComponent<Text>().text = roll.ToString();
+                        payGO.transform.GetChild(1).Find("Text").gameObject.GetComponent<Text>().text = payNum.ToString();
                         Button shareBtn = payGO.transform.GetChild(1).Find("ShareBtn").GetComponent<Button>();
                         if (shareBtn != null)
                         {

@@ -72,9 +72,9 @@ public class Plate : MonoBehaviour, IBeginDragHandler,
             var obj = eatObj.transform.GetChild(i).gameObject;
             // Indices are drawn from 0..4 without repeats. A doughnut must have at most five
             // children, otherwise GetNum never returns, and list needs five sprites.
-            var num1 = GetNum(selfList, 0, 5);
-            selfList.Add(num1);
-            obj.GetComponent<Image>().sprite = list[num1];
+            var spriteIndex = GetNum(selfList, 0, 5);
+            selfList.Add(spriteIndex);
+            obj.GetComponent<Image>().sprite = list[spriteIndex];
             friesImgList.Add(obj);
         }
     }

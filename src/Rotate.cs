@@ -41,9 +41,9 @@ public class Rotate : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDragHa
     public float GetAngle(Vector3 _from, Vector3 _to)
     {
         //先根据当前转轮位置计算两个向量
-        Vector2 v3 = _from - transform.position;
-        Vector2 v3_2 = _to - transform.position;
-        float angle = Vector2.Angle(v3, v3_2);//两个向量之间的夹角
+        Vector2 fromDir = _from - transform.position;
+        Vector2 toDir = _to - transform.position;
+        float angle = Vector2.Angle(fromDir, toDir);//两个向量之间的夹角
         if (_from.y > _to.y)//判断拖动完成之后的物体应是指向第几象限，需要额外判断
         {
             angle = 360 - angle;//根据象限差来算出最终转过的角度
