@@ -70,7 +70,7 @@ public class Level : MonoBehaviour {
 	public void SetScrollbar()
 	{
 		// For example, curLv 3 of totalLv 10 gives 0.3. A totalLv of 0 yields infinity or NaN.
-		scrollbar.size = ((float)curLv / (float)totalLv);
+		scrollbar.size = (float)curLv / totalLv;
 	}
 
 	public void SetFillAmount(float curValue){

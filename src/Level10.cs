@@ -180,7 +180,7 @@ public class Level10 : Level
 
         for (int i = 0; i < cardList.Count; i++)
         {
-            var obj = Instantiate(card.gameObject) as GameObject;
+            var obj = Instantiate(card.gameObject);
 
             obj.SetActive(true);
             obj.transform.parent = parent.transform;

@@ -94,7 +94,7 @@ public class Level1Previous : MonoBehaviour
     {
         for (int i = 0; i < 5; i++)
         {
-            GameObject tempObj = Instantiate(duck.gameObject) as GameObject;
+            GameObject tempObj = Instantiate(duck.gameObject);
 
             tempObj.SetActive(true);
             // Assigning parent keeps the world position, so the local position is set after it.
@@ -187,7 +187,7 @@ public class Level1Previous : MonoBehaviour
 
     private void InitShip(int num ,List<int> haveNum,bool isBalloon)
     {
-        GameObject obj = Instantiate(ship.gameObject) as GameObject;
+        GameObject obj = Instantiate(ship.gameObject);
         obj.transform.parent = gameObject.transform;
         obj.transform.localPosition = new Vector3(0,0,0);
         obj.transform.localScale = new Vector3(1, 1, 1);

@@ -377,14 +377,14 @@ public class MainUI : MonoBehaviour {
         }
         else if (Application.platform == RuntimePlatform.IPhonePlayer)
         {
-            GameObject lockGO = Instantiate(Resources.Load("LockPanel") as GameObject, Vector3.zero, transform.rotation, transform) as GameObject;
+            GameObject lockGO = Instantiate(Resources.Load("LockPanel") as GameObject, Vector3.zero, transform.rotation, transform);
             lockGO.transform.localPosition = Vector3.zero;
             lockGO.name = "LockGO";
             lockGO.GetComponent<LockManager>().OnUserCenter = UserCenterFunc;
         }
         else
         {
-            GameObject lockGO = Instantiate(Resources.Load("LockPanel") as GameObject, Vector3.zero, transform.rotation, transform) as GameObject;
+            GameObject lockGO = Instantiate(Resources.Load("LockPanel") as GameObject, Vector3.zero, transform.rotation, transform);
             lockGO.transform.localPosition = Vector3.zero;
             lockGO.name = "LockGO";
             lockGO.GetComponent<LockManager>().OnUserCenter = UserCenterFunc;
@@ -483,7 +483,7 @@ public class MainUI : MonoBehaviour {
                         int amount = (int)levelData["price"];
                         int payNum = (int)levelData["payNum"];
                         Debug.Log("不可以进入场景");
-                        GameObject payGO = Instantiate(Resources.Load("PayPanel") as GameObject, Vector3.zero, transform.rotation, transform) as GameObject;
+                        GameObject payGO = Instantiate(Resources.Load("PayPanel") as GameObject, Vector3.zero, transform.rotation, transform);
                         payGO.transform.localPosition = Vector3.zero;
                         payGO.name = "PayGO";
                         // Price, Text and ShareBtn are expected under the second child of

@@ -123,7 +123,7 @@ public class Ship : MonoBehaviour
 
     private Duck CreateDuck()
     {
-        GameObject obj = Instantiate(duck.gameObject) as GameObject;
+        GameObject obj = Instantiate(duck.gameObject);
         obj.SetActive(true);
         obj.transform.parent = gameObject.transform;
         obj.transform.localPosition = new Vector3(2210, -400, 0);
