@@ -53,7 +53,7 @@ public class Duck : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDragHand
         // has finished.
         if (moveComplete && selfindex == this.sureMoveIndex)
         {
-            var moveEffect = this.gameObject.transform.DOLocalMoveX(-1500, 2);
+            this.gameObject.transform.DOLocalMoveX(-1500, 2);
             if (this.OnLevaeComplete != null)
                 this.OnLevaeComplete(this.selfindex);
             // The sound name is the 1-based duck number, e.g. index 2 plays "3".
@@ -80,7 +80,7 @@ public class Duck : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDragHand
 
     public void StartMove(float endValue, float duration)
     {
-        var tw = this.gameObject.transform.DOLocalMoveX(endValue, duration).OnComplete(() =>
+        this.gameObject.transform.DOLocalMoveX(endValue, duration).OnComplete(() =>
           {
               //#随机播放，冒泡 巡逻
               int act = UnityEngine.Random.Range(1, 3);

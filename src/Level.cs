@@ -75,8 +75,7 @@ public class Level : MonoBehaviour {
 
 	public void SetFillAmount(float curValue){
 		// For example, curValue 4 with totalLv 10 gives a fill of 0.4.
-		float value = curValue / totalLv;
-		image.fillAmount = value;
+		image.fillAmount = curValue / totalLv;
 	}
 
 	public void BeginMoveComplete(GameObject obj)

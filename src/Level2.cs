@@ -88,7 +88,7 @@ public class Level2 : Level
             selectNum = rand;
             SoundManager.instance.PlayParamsSound(new List<string>() { "level2/请找出数字", rand.ToString() }, null);
         }
-        else if (curLv >= 3 & curLv <= 4)
+        else if (curLv >= 3 && curLv <= 4)
         {
             vehicle.ShowNum();
 

@@ -63,13 +63,13 @@ public class PaintIndexManager : MonoBehaviour
         }
         else if(Application.platform == RuntimePlatform.IPhonePlayer)
         {
-            GameObject panel1 = Instantiate((Resources.Load("LockPanel")) as GameObject, Vector3.zero, transform.rotation, transform.parent);
-            panel1.name = "LockGO";
+            GameObject lockPanel = Instantiate((Resources.Load("LockPanel")) as GameObject, Vector3.zero, transform.rotation, transform.parent);
+            lockPanel.name = "LockGO";
         }
         else
         {
-            GameObject panel1 = Instantiate((Resources.Load("LockPanel")) as GameObject, Vector3.zero, transform.rotation, transform.parent);
-            panel1.name = "LockGO";
+            GameObject lockPanel = Instantiate((Resources.Load("LockPanel")) as GameObject, Vector3.zero, transform.rotation, transform.parent);
+            lockPanel.name = "LockGO";
         }
     }
 

@@ -33,8 +33,7 @@ public class Train : Vehicle
     {
         base.EndMove();
         skeletonGraphic.AnimationState.SetAnimation(1, "move", true);
-        Tweener tweener = vehicleImg.transform.DOLocalMoveX(-2300,3);
-        tweener.OnComplete(() =>
+        vehicleImg.transform.DOLocalMoveX(-2300,3).OnComplete(() =>
         {
 
             if (OnCompelete != null)
